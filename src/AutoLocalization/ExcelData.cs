@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace AutoLocalization
+{
+    [System.Serializable]
+    public class ExcelData
+    {
+        public List<string> DataList = new List<string>();
+    }
+}

@@ -1,0 +1,7 @@
+using System.Timers;
+using UnityEngine;
+
+/// <summary>
+/// This class has no members.
+/// </summary>
+public class DateTimeNist {}

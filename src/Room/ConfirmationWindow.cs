@@ -1,0 +1,18 @@
+using UnityEngine;
+using Room;
+
+namespace Room
+{
+		public class ConfirmationWindow : MonoBehaviour
+		{
+				void Start ()
+				{
+				}
+
+				void Update ()
+				{
+
+				}
+
+		}
+}
