@@ -11,6 +11,19 @@ public class SitoAnimationAssistant : MonoBehaviour
 {
     public static SitoAnimationAssistant main;
 
+    /// <summary>
+    /// Companion index of each skill: the booster's pickNumber and its "salmon" key number.
+    /// </summary>
+    public enum SkillAnimationNameType
+    {
+        Bomb = 0,
+        Hline = 1,
+        Vline = 2,
+        PickUp = 3,
+        Hamster = 4,
+        Rainbow = 5
+    }
+
     [SerializeField]
     private List<SitoAnimList> m_SitoList = new List<SitoAnimList>();
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using Berry;
+using Utils = Berry.Utils;
 
 public class TedsHand : MonoBehaviour
 {

@@ -31,9 +31,9 @@ namespace Room
 
 						// Tutorial Init
 						if (RoomTutoriAssistant.main.GetIsFirstRoomTutorial ()) {
-								// On the first room tutorial, item state is reset so the tutorial
+								// On the first room tutorial, the room objects are reset so the tutorial
 								// starts from a fresh state.
-								RoomItemContainer.main.DebugReset ();
+								Init ();
 						}
 				}
 

@@ -88,6 +88,7 @@ namespace Room
 
 			// Currency is taken before the unlock, and both happen before the item is placed.
 			ProfileAssistant.main.local_profile ["seed"] -= status.money;
+			ProfileAssistant.main.SaveUserInventory ();
 
 						m_item.UnlockItem ();
 

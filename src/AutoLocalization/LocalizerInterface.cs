@@ -1,0 +1,9 @@
+using UnityEngine.EventSystems;
+
+namespace AutoLocalization
+{
+    public interface LocalizerInterface : IEventSystemHandler
+    {
+        void UpdateUI();
+    }
+}

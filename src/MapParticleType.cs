@@ -1,0 +1,4 @@
+public enum MapParticleType
+{
+	UnlockEffect = 0
+}

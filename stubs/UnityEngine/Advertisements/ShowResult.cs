@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: UnityEngine.Advertisements.ShowResult.
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult
+	{
+		Failed = 0,
+		Skipped = 1,
+		Finished = 2
+	}
+}

@@ -1,0 +1,35 @@
+// Stand-in for the Unity engine: UnityEngine.AnimatorStateInfo.
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		int m_ShortNameHash;
+		int m_FullPathHash;
+		float m_NormalizedTime;
+		float m_Length;
+		float m_Speed;
+
+		internal AnimatorStateInfo(int shortNameHash, int fullPathHash, float normalizedTime, float length, float speed)
+		{
+			m_ShortNameHash = shortNameHash;
+			m_FullPathHash = fullPathHash;
+			m_NormalizedTime = normalizedTime;
+			m_Length = length;
+			m_Speed = speed;
+		}
+
+		public int shortNameHash { get { return m_ShortNameHash; } }
+		public int fullPathHash { get { return m_FullPathHash; } }
+		public int nameHash { get { return m_FullPathHash; } }
+		public float normalizedTime { get { return m_NormalizedTime; } }
+		public float length { get { return m_Length; } }
+		public float speed { get { return m_Speed; } }
+		public bool loop { get { return false; } }
+
+		public bool IsName(string name)
+		{
+			int hash = Animator.StringToHash(name);
+			return m_ShortNameHash != 0 && (hash == m_ShortNameHash || hash == m_FullPathHash);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: UnityEngine.Font.
+namespace UnityEngine
+{
+	public sealed class Font : Object
+	{
+		public Font() { }
+		public Font(string name) { this.name = name; }
+	}
+}

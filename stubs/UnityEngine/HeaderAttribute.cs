@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: UnityEngine.HeaderAttribute.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public class HeaderAttribute : PropertyAttribute
+	{
+		public readonly string header;
+
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: UnityEngine.Texture.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		protected int m_Width;
+		protected int m_Height;
+
+		public virtual int width { get { return m_Width; } set { m_Width = value; } }
+		public virtual int height { get { return m_Height; } set { m_Height = value; } }
+	}
+}
