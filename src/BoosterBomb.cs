@@ -46,7 +46,7 @@ public class BoosterBomb : IBoosterLogic {
 			if (Input.GetMouseButtonDown (0) || (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Ended)) {
 				target = ControlAssistant.main.GetSlotFromTouch ();
 				// Taps on chips of any other id are ignored and the loop keeps waiting.
-				if (target != null && target.chip.id != pickNumber)
+				if (target != null && (!target.chip || target.chip.id != pickNumber))
 					target = null;
 			}
 			if (target != null) {

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A booster button of the Field page: a press puts the booster's object into the scene when the
-/// player has one of its companions (the object spends it once used).
+/// player has one of its companions (the object spends it once used) and shows the page whose
+/// DeleateAllBurst can call the booster off while it waits for its chip.
 /// </summary>
 [RequireComponent(typeof(Button))]
 public class BoosterButton : TutorialEventObject
@@ -12,6 +13,8 @@ public class BoosterButton : TutorialEventObject
 	private string m_ItemID = "salmon0";
 	[SerializeField]
 	private string m_BoosterName = "BoosterBomb";
+	[SerializeField]
+	private string m_WaitPage = "Booster";
 
 	void Awake()
 	{
@@ -46,6 +49,7 @@ public class BoosterButton : TutorialEventObject
 		if (ProfileAssistant.main.local_profile[m_ItemID] <= 0)
 			return;
 		TutorialActionPlay();
-		ContentAssistant.main.GetItem(m_BoosterName);
+		if (ContentAssistant.main.GetItem(m_BoosterName))
+			UIAssistant.main.ShowPage(m_WaitPage);
 	}
 }

@@ -61,7 +61,7 @@ public class BoosterVLine : IBoosterLogic
             {
                 target = ControlAssistant.main.GetSlotFromTouch();
                 if (target != null)
-                    if (target.chip.id != pickNumber) target = null;
+                    if (!target.chip || target.chip.id != pickNumber) target = null;
             }
             if (target != null)
             {

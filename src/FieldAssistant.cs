@@ -41,6 +41,11 @@ public class FieldAssistant : MonoBehaviour
 			}
 		}
 		SlotGravity.Reshading();
+		if (GameCamera.main)
+		{
+			GameCamera.main.transform.position = new Vector3(0f, 0f, -10f);
+			GameCamera.main.OnScreenResize();
+		}
 
 		foreach (Slot slot in Slot.all.Values)
 		{

@@ -103,7 +103,8 @@ public class SNSAssistant : MonoBehaviour
         Time.timeScale = 0.0f;
         yield return new WaitForEndOfFrame();
 
-        yield return new WaitForSeconds(1.0f);
+        // Game time stands still at timeScale 0, so the second is waited in real time.
+        for (float end = Time.realtimeSinceStartup + 1.0f; Time.realtimeSinceStartup < end; ) yield return null;
 
         Time.timeScale = m_Scale;
     }

@@ -7,6 +7,7 @@ public static partial class Scenes
 {
 	static ContentAssistant s_Content;
 	static AudioAssistant s_Audio;
+	static readonly AvailableLanguage[] s_Languages = { AvailableLanguage.English, AvailableLanguage.Japanese };
 
 	/// <summary>The page "UI/name" with its CPanel, hidden until UIAssistant.ShowPage shows it.</summary>
 	public static GameObject Page(string name)
@@ -74,7 +75,7 @@ public static partial class Scenes
 		s_Audio = Add<AudioAssistant>("Managers");
 		ProjectParameters parameters = Add<ProjectParameters>("Managers");
 		LocalizationAssistant localization = Add<LocalizationAssistant>("Managers");
-		localization.languages = new List<AvailableLanguage> { AvailableLanguage.English, AvailableLanguage.Japanese };
+		localization.languages = new List<AvailableLanguage>(s_Languages);
 		Add<UserAnalyze>("Managers");
 		Add<BerryStoreAssistant>("Managers");
 		Add<UnityAdManager>("Managers");
@@ -119,6 +120,8 @@ public static partial class Scenes
 		Set(Add<BGMChangeer>("UI/LevelList/BGM"), "m_PlayBGM", "Map");
 		Set(Add<BGMChangeer>("UI/Field/BGM"), "m_PlayBGM", "Puzzle");
 		Page("Field");
+		Add<StopBgm>("UI/YouWin/Music");
+		Page("YouWin");
 		Page("Loading");
 		Set(Add<TransitionSE>("UI/Loading/SE"), "m_SE", new string[] { "Transition" });
 	}
@@ -208,7 +211,15 @@ public static partial class Scenes
 			toggle.onValueChanged.AddListener(on => sound.ToggleUpdate());
 			Label("UI/Option/" + part + "/Label", part);
 		}
-		Add<Dropdown>("UI/Option/Language").captionText = Label("UI/Option/Language/Label");
+		Dropdown menu = Add<Dropdown>("UI/Option/Language");
+		menu.captionText = Label("UI/Option/Language/Label");
+		// The menu's list: one item per language, in the order of LocalizationAssistant.languages.
+		for (int i = 0; i < s_Languages.Length; i++)
+		{
+			int index = i;
+			Btn("UI/Option/Language/List/" + s_Languages[i], () => menu.value = index);
+			Label("UI/Option/Language/List/" + s_Languages[i] + "/Text", s_Languages[i].ToString());
+		}
 		Add<LanguagesDropdownMenu>("UI/Option/Language");
 		BackButton("UI/Option/Close");
 	}

@@ -1,6 +1,6 @@
 using System;
-using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -39,7 +39,6 @@ public static partial class Scenes
 			Notice("PingCheck", "No network connection.");
 		}
 		Page("Room");
-		Btn("UI/Room/Share", () => SNSAssistant.main.KitouShare());
 		Btn("UI/Room/Capture", () => SNSAssistant.main.ScreenCapture());
 		BuildDebugMenu();
 	}
@@ -72,7 +71,7 @@ public static partial class Scenes
 		});
 		Btn("UI/Ranking/Up", board.NextViewRanking);
 		Btn("UI/Ranking/Down", board.PreviosViewRanking);
-		BackButton("UI/Ranking/Close");
+		MapButton("UI/Ranking/Close");
 	}
 
 	/// <summary>The event board: the player's rank, points and trophy, five rows, and the switch to the top rankers.</summary>
@@ -93,7 +92,7 @@ public static partial class Scenes
 		});
 		Btn("UI/EBoard/Up", board.NextViewRanking);
 		Btn("UI/EBoard/Down", board.PreviosViewRanking);
-		BackButton("UI/EBoard/Close");
+		MapButton("UI/EBoard/Close");
 	}
 
 	/// <summary>The name: Input opens the keyboard (the host's typed text), OK goes on to the ranking.</summary>
@@ -104,14 +103,20 @@ public static partial class Scenes
 		Btn("UI/Name/Input", name.SelectName);
 		Btn("UI/Name/OK", name.OpenRanking);
 		Btn("UI/Name/Policy", () => UserAssistant.main.JumpPrivacyPolicy());
-		BackButton("UI/Name/Close");
+		MapButton("UI/Name/Close");
 	}
 
+	/// <summary>A page with a message and a Close back to the page before.</summary>
 	static void Notice(string page, string message)
 	{
 		Page(page);
 		Label("UI/" + page + "/Message", message);
 		BackButton("UI/" + page + "/Close");
+	}
+
+	static Button MapButton(string path)
+	{
+		return Btn(path, () => UIAssistant.main.ShowPage("LevelList"));
 	}
 
 	/// <summary>The developer's menu: MapEffect's Debug* commands, the board colour toggles and Close.</summary>
@@ -122,14 +127,13 @@ public static partial class Scenes
 			"DebugPonMainasu", "DebugPon", "DebugCrown", "DebugUnlockAll", "DebugNextLevel", "DebugNextLevelLow",
 			"DebugDayReset", "DebugAddSeed", "DebugAddCrown", "DebugItemReset", "DebugAnimeJapanReset" })
 		{
-			Btn("UI/Debug/" + command, (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), effect, command));
+			Btn("UI/Debug/" + command, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), effect, command));
 		}
-		Type colorType = typeof(DebugPuzzleColorControl).GetNestedType("PuzzleColorType", BindingFlags.NonPublic);
 		foreach (string type in new string[] { "Pastel", "Anim" })
 		{
 			Toggle toggle = Add<Toggle>("UI/Debug/" + type + "Color");
 			DebugPuzzleColorControl control = Add<DebugPuzzleColorControl>("UI/Debug/" + type + "Color");
-			Set(control, "m_type", Enum.Parse(colorType, type));
+			Set(control, "m_type", type);
 			toggle.onValueChanged.AddListener(on => control.IsChangeToggle());
 		}
 		DebugClose close = Add<DebugClose>("UI/Debug/Close");

@@ -13,15 +13,15 @@ public static partial class Scenes
 	/// </summary>
 	static partial void BuildRoom()
 	{
-		Add<RoomAssistant>("Room");
-		Add<RoomTutoriAssistant>("Room");
-		RoomItemPowerAssistant power = Add<RoomItemPowerAssistant>("Room");
+		Add<RoomAssistant>("RoomAssistants");
+		Add<RoomTutoriAssistant>("RoomAssistants");
+		RoomItemPowerAssistant power = Add<RoomItemPowerAssistant>("RoomAssistants");
 		Set(power, "m_moveCount", new int[] { 1, 2, 3, 4, 5 });
 		Set(power, "m_score", new int[] { 100, 200, 300, 400, 500 });
-		RoomItemContainer container = Add<RoomItemContainer>("Room");
+		RoomItemContainer container = Add<RoomItemContainer>("RoomAssistants");
 		Set(container, "m_roomItemData", Resources.Load<TextAsset>("RoomItemData"));
-		Set(container, "assetBundleManager", Add<AssetBundleManager>("Room"));
-		Add<ItemFrameContainer>("Room");
+		Set(container, "assetBundleManager", Add<AssetBundleManager>("RoomAssistants"));
+		Add<ItemFrameContainer>("RoomAssistants");
 
 		RoomIcon icon = Add<RoomIcon>("UI/LevelList/RoomIcon");
 		Add<Animation>("UI/LevelList/RoomIcon");

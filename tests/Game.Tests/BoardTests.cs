@@ -1,0 +1,263 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The board: playing a level (job 9), its results (job 10) and the rules they rest on.
+/// </summary>
+public class BoardTests : GameTest
+{
+	static SessionAssistant Session { get { return SessionAssistant.main; } }
+	static UserProfile Profile { get { return ProfileAssistant.main.local_profile; } }
+	static bool Shown(string page) { return Host.Find("UI/" + page).activeSelf; }
+	static Slot At(int x, int y) { return Slot.GetSlot(new int2(x, y)); }
+	static Chip ChipAt(int x, int y) { return At(x, y).chip; }
+
+	/// <summary>A later launch on a day whose login bonus is taken.</summary>
+	void Start()
+	{
+		DateTimeAssistant.SaveDateTime("LOGIN_TIME", System.DateTime.Now);
+		StartGame();
+	}
+
+	void Play(int level)
+	{
+		Start();
+		Level.LoadLevel(level);
+		Settle();
+	}
+
+	static void Settle()
+	{
+		Assert.True(Host.RunUntil(() => Session.CanIWait() || !Session.isPlaying, 10f));
+	}
+
+	static void Swap(int x1, int y1, int x2, int y2)
+	{
+		Host.Drag(At(x1, y1).transform.position, At(x2, y2).transform.position);
+		Settle();
+	}
+
+	/// <summary>Deals plain chips whose colours make no line anywhere, (x + 2y) mod 4; then the given cells.</summary>
+	static void Paint(params (int x, int y, int id)[] cells)
+	{
+		foreach (Slot s in Slot.all.Values)
+		{
+			if (s.chip && s.chip.chipType != "SimpleChip" && s.chip.chipType != "Sugar")
+			{
+				Object.Destroy(s.chip.gameObject);
+				FieldAssistant.main.CreateChip(s, 0, "SimpleChip");
+			}
+			if (s.chip && s.chip.chipType == "SimpleChip")
+				s.chip.id = (s.x + 2 * s.y) % 4;
+		}
+		foreach (var c in cells)
+			ChipAt(c.x, c.y).id = c.id;
+	}
+
+	static string Dump()
+	{
+		var sb = new System.Text.StringBuilder();
+		for (int y = LevelProfile.main.height - 1; y >= 0; y--)
+		{
+			for (int x = 0; x < LevelProfile.main.width; x++)
+			{
+				Slot s = At(x, y);
+				sb.Append(!s ? " -- " : !s.chip ? " __ " : " " + s.chip.chipType[0] + s.chip.id.ToString().PadLeft(2));
+			}
+			sb.Append('\n');
+		}
+		return sb.ToString();
+	}
+
+	static bool NoHole()
+	{
+		return Slot.all.Values.All(s => !s.CanHoldChip() || (s.chip && s.chip.IsSettled()));
+	}
+
+	// Job 9 and 10: a level button starts the level; one move clears its jellies and wins.
+	[Fact]
+	public void Level_PlayedToAWin_ShowsResultsAndSavesTheClear()
+	{
+		Start();
+		Profile.current_level = 3;
+		Profile.clear_level = 2;
+		Level.LoadLevel(3);
+		Settle();
+		Assert.True(Shown("Field"));
+		Assert.Equal(36, Slot.all.Count);
+		Assert.Equal(12, Session.movesCount);
+
+		Swap(3, 1, 3, 2);
+		Assert.True(Host.RunUntil(() => Shown("YouWin"), 5f));
+		Host.Run(0.5f);
+
+		Assert.True(Session.isFirstClear);
+		Assert.InRange(Session.stars, 1, 3);
+		Assert.Contains("Result" + Session.stars, Host.Find("UI/YouWin/Drink").GetComponent<Animator>().Triggers);
+		Assert.Equal(Session.seedCount.ToString(), Host.Find("UI/YouWin/Poko").GetComponent<Text>().text.Split('個')[0]);
+		Assert.Equal(2, Host.Find("UI/YouWin/Reward").transform.childCount);
+		UserProfile saved = UserProfileUtils.ReadProfileFromDevice();
+		Assert.Equal(3, saved.clear_level);
+		Assert.Equal(4, saved.current_level);
+		Assert.Equal(Session.score, saved.GetScore(3));
+		Assert.Equal(1, saved.flower);
+	}
+
+	// Job 10: running out of time loses and saves nothing.
+	[Fact]
+	public void Level_RunOutOfTime_LosesAndSavesNothing()
+	{
+		Play(9);
+		Assert.Equal(Limitation.Time, LevelProfile.main.limitation);
+		Host.Run(29f);
+		Assert.True(Session.isPlaying);
+		Assert.True(Host.RunUntil(() => Shown("YouLose"), 3f));
+		Assert.Equal(0, Profile.clear_level);
+		UserProfile saved = UserProfileUtils.ReadProfileFromDevice();
+		Assert.True(saved == null || saved.GetScore(9) == 0);
+	}
+
+	[Fact]
+	public void Match_ThreeInARowAndInAColumn_ClearFallAndRefill()
+	{
+		Play(3);
+		Paint((0, 0, 1), (1, 0, 1), (2, 1, 1));
+		Chip[] row = { ChipAt(0, 0), ChipAt(1, 0), ChipAt(2, 1) };
+		Chip above = ChipAt(1, 1);
+		Swap(2, 1, 2, 0);
+		Assert.All(row, c => Assert.False(c));
+		Assert.Same(above, ChipAt(1, 0));
+		Assert.True(NoHole());
+		Assert.Equal(11, Session.movesCount);
+
+		Paint((5, 3, 2), (5, 4, 2), (4, 5, 2));
+		Chip[] column = { ChipAt(5, 3), ChipAt(5, 4), ChipAt(4, 5) };
+		int score = Session.score;
+		Swap(4, 5, 5, 5);
+		Assert.All(column, c => Assert.False(c));
+		Assert.True(Session.score > score);
+		Assert.True(NoHole());
+	}
+
+	[Fact]
+	public void Swap_WithoutMatch_GoesBackAndCostsNothing()
+	{
+		Play(3);
+		Paint((0, 5, 2), (1, 5, 2), (2, 4, 2));
+		Chip a = ChipAt(4, 4), b = ChipAt(5, 4);
+		Swap(4, 4, 5, 4);
+		Assert.Same(a, ChipAt(4, 4));
+		Assert.Same(b, ChipAt(5, 4));
+		Assert.Equal(12, Session.movesCount);
+	}
+
+	[Fact]
+	public void Limitation_LastMoveWithoutTheTarget_Loses()
+	{
+		Play(3);
+		Paint((0, 5, 2), (1, 5, 2), (2, 4, 2));
+		Session.movesCount = 1;
+		Swap(2, 4, 2, 5);
+		Assert.True(Host.RunUntil(() => Shown("YouLose"), 3f));
+		Assert.False(Session.m_targetIsReached);
+	}
+
+	[Theory]
+	[InlineData(1, 1, 3)]
+	[InlineData(1, 100000, 2)]
+	[InlineData(100000, 100000, 1)]
+	public void Stars_FollowTheLevelsStarScores(int second, int third, int stars)
+	{
+		Play(3);
+		LevelProfile.main.secondStarScore = second;
+		LevelProfile.main.thirdStarScore = third;
+		Swap(3, 1, 3, 2);
+		Assert.True(Host.RunUntil(() => Shown("YouWin"), 5f));
+		Assert.Equal(stars, Session.stars);
+	}
+
+	[Fact]
+	public void Jam_OnAMatchedChip_SpreadsOverTheWholeMatch()
+	{
+		Play(3);
+		Paint((0, 5, 2), (1, 5, 2), (2, 4, 2));
+		Jam.JamIt(At(0, 5), "Jam A");
+		Swap(2, 4, 2, 5);
+		Assert.All(new[] { At(0, 5), At(1, 5), At(2, 5) }, s => Assert.Equal("Jam A", Jam.GetType(s)));
+		Assert.Equal("", Jam.GetType(At(3, 5)));
+	}
+
+	// An apple of level 1 takes two moves beside it; breaking it gives its moves.
+	[Fact]
+	public void Apple_TakesOneHitAMoveUntilItBreaks()
+	{
+		PlayerPrefs.SetInt("Tutorial5", 1);
+		Play(5);
+		Apple apple = (Apple)At(3, 5).block;
+		Assert.Equal(1, apple.level);
+		Paint((1, 4, 0), (3, 4, 0), (2, 3, 0));
+		Swap(2, 3, 2, 4);
+		Assert.Equal(0, apple.level);
+		Assert.Same(apple, At(3, 5).block);
+
+		Paint((1, 4, 0), (3, 4, 0), (2, 3, 0));
+		int moves = Session.movesCount;
+		Swap(2, 3, 2, 4);
+		Assert.False(At(3, 5).block);
+		Assert.Equal(moves - 1 + apple.addpoint, Session.movesCount);
+		Assert.True(Host.RunUntil(NoHole, 3f));
+	}
+
+	// The levels of the tutorials hold the moves their stages wait for.
+	[Theory]
+	[InlineData(1, new[] { 4, 3, 3, 3, 1, 0, 1, 1 })]
+	[InlineData(2, new[] { 5, 4, 4, 4, 1, 4, 1, 3, 4, 2, 4, 1 })]
+	[InlineData(4, new[] { 4, 1, 4, 2 })]
+	[InlineData(5, new[] { 3, 3, 3, 4 })]
+	[InlineData(10, new[] { 3, 3, 3, 4 })]
+	[InlineData(13, new[] { 2, 4, 2, 3 })]
+	[InlineData(19, new[] { 4, 3, 4, 2 })]
+	public void TutorialLevel_GuidedMovesMatch(int level, int[] moves)
+	{
+		PlayerPrefs.SetInt("Tutorial" + level, 1);
+		Play(level);
+		for (int i = 0; i < moves.Length; i += 4)
+		{
+			int swaps = Session.matchCount;
+			string before = Dump();
+			Swap(moves[i], moves[i + 1], moves[i + 2], moves[i + 3]);
+			if (Session.matchCount <= swaps) System.IO.File.AppendAllText("/tmp/tutdbg.txt", level + " move " + (i / 4 + 1) + "\n" + before + "\n" + Dump() + "\n" + string.Join("\n", Host.Logs.Where(l => l.Contains("xception"))) + "\n---\n");
+			Assert.True(Session.matchCount > swaps, "move " + (i / 4 + 1));
+		}
+	}
+
+	[Theory]
+	[InlineData(11, 0)]
+	[InlineData(21, 1)]
+	[InlineData(31, 2)]
+	[InlineData(41, 3)]
+	[InlineData(51, 4)]
+	[InlineData(61, 5)]
+	public void BoosterTutorialLevel_HoldsTheBoostersColourAt3x6(int level, int id)
+	{
+		PlayerPrefs.SetInt("Tutorial" + level, 1);
+		Play(level);
+		Assert.Equal(id, ChipAt(3, 6).id);
+	}
+
+	// The opponent of a duel answers each move with Ted's hand, spreading its own jam.
+	[Fact]
+	public void Duel_OpponentPlaysAMoveWithTedsHand()
+	{
+		Play(25);
+		Paint((0, 0, 1), (1, 0, 1), (2, 1, 1));
+		int swaps = Session.swapEvent;
+		Swap(2, 1, 2, 0);
+		Assert.Equal("Jam A", Jam.GetType(At(0, 0)));
+		Assert.True(Host.RunUntil(() => Session.swapEvent == swaps + 2 && Session.CanIWait() && DuelTargetPanel.playerTurn, 5f));
+		Assert.Contains(Slot.all.Values, s => Jam.GetType(s) == "Jam B");
+	}
+}
