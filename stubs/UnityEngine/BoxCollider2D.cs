@@ -5,6 +5,8 @@ namespace UnityEngine
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 
+		internal override Vector2 Extent { get { return size; } }
+
 		internal override bool Contains(Vector2 local)
 		{
 			Vector2 s = size;

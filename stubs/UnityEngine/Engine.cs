@@ -277,6 +277,7 @@ namespace UnityEngine
 				RunStarts();
 				MouseEvents();
 				SendAll("Update");
+				Triggers();
 				Scheduler.RunInvokes();
 				Scheduler.RunCoroutines(false);
 				SendAll("LateUpdate");
@@ -330,6 +331,31 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
+
+		// OnTriggerEnter2D to both sides when two colliders, one a trigger, start to overlap.
+		static void Triggers()
+		{
+			List<Collider2D> all = new List<Collider2D>();
+			foreach (GameObject go in s_Objects)
+				if (!go.m_Destroyed && go.activeInHierarchy)
+					foreach (Component c in go.m_Components)
+						if (c is Collider2D col && !c.m_Destroyed && col.enabled) all.Add(col);
+			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider2D a = all[i], b = all[j];
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
+					now.Add((a, b));
+					if (s_Contacts.Contains((a, b))) continue;
+					SendToBehaviours(a.gameObject, "OnTriggerEnter2D", b);
+					SendToBehaviours(b.gameObject, "OnTriggerEnter2D", a);
+				}
+			s_Contacts.Clear();
+			s_Contacts.UnionWith(now);
+		}
+
 		static void MouseEvents()
 		{
 			if (!Input.GetMouseButtonDown(0)) return;
@@ -358,6 +384,7 @@ namespace UnityEngine
 			s_PendingDestroy.Clear();
 			s_PendingLoad = null;
 			s_PendingAsync = null;
+			s_Contacts.Clear();
 			s_CurrentScene = null;
 			Scheduler.Clear();
 		}
