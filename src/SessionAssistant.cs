@@ -137,6 +137,9 @@ public class SessionAssistant : TutorialEventObject
 	{
 		if (!isPlaying)
 			return;
+		// A stage that has handed over its finish is over.
+		if (m_IsTutorialed && m_TutorialFinish != null)
+			m_IsTutorialed = false;
 		if (LevelProfile.main.limitation == Limitation.Time && m_IsTimerCount && !m_IsSalmonWait && !m_targetIsReached)
 			timeLeft = Mathf.Max(0f, timeLeft - Time.deltaTime);
 
@@ -218,8 +221,10 @@ public class SessionAssistant : TutorialEventObject
 			yield break;
 		TutorialEvent stage = tutorial.GetComponent<TutorialEvent>();
 		MonoBehaviour behaviour = stage as MonoBehaviour;
-		if (behaviour)
-			behaviour.StartCoroutine(stage.TutorialEvent());
+		if (!behaviour)
+			yield break;
+		yield return behaviour.StartCoroutine(stage.TutorialEvent());
+		m_IsTutorialed = false;
 	}
 
 	void EndTutorial()
