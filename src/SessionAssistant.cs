@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Berry.Utils;
 
 /// <summary>
 /// Runs the level of LevelProfile.main: takes the player's swaps, matches lines of three or more

@@ -14,6 +14,10 @@ public class Slot : MonoBehaviour
 	public Chip chip;
 	public IBlock block;
 	public int jelly;
+	/// <summary>
+	/// New chips fall in from above a slot that has no slot over it.
+	/// </summary>
+	public bool generator;
 
 	public int x { get { return coord.x; } }
 	public int y { get { return coord.y; } }
@@ -25,11 +29,6 @@ public class Slot : MonoBehaviour
 			return s;
 		return null;
 	}
-
-	/// <summary>
-	/// New chips fall in from above a slot that has no slot over it.
-	/// </summary>
-	public bool generator;
 
 	public bool CanHoldChip()
 	{

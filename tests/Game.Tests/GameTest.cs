@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(dataPath);
 		Directory.CreateDirectory(backendPath);
 		Host.Reset();
+		UnityEngine.Random.InitState(0);
 		Host.DataPath = dataPath;
 		NCMB.NCMBSettings.DataPath = backendPath;
 		Scenes.RegisterAll();

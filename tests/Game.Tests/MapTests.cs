@@ -171,6 +171,7 @@ public class MapTests : GameTest
 		string cherry = Map1 + "MapLocation1/Cherry";
 		Assert.False(Active(cherry + "/Timer"));
 
+		UnityEngine.Random.InitState(1);
 		Click(cherry);
 		Assert.True(Shown("Field") && SessionAssistant.main.isChallenge);
 		Assert.Equal(10, SessionAssistant.main.challengeLevel);

@@ -125,6 +125,7 @@ public class RewardsTests : GameTest
 		}
 		Assert.Equal(0, PlayerPrefs.GetInt("MOVIE_ROULETTE"));
 		Assert.False(Click("UI/Roulette/Movie"));
+		ProfileAssistant.main.local_profile["crown"] = 4;
 		Assert.True(Click("UI/Roulette/Crown"));
 		Assert.True(Shown("NotCrown"));
 	}
