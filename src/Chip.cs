@@ -30,19 +30,20 @@ public class Chip : MonoBehaviour
 	bool m_Scored;
 	bool m_SkillDying;
 	SpriteRenderer m_Sprite;
+	DebugPuzzleColor m_Skin;
 
 	void Awake()
 	{
 		m_Sprite = GetComponentInChildren<SpriteRenderer>();
+		m_Skin = GetComponent<DebugPuzzleColor>();
 	}
 
 	void Update()
 	{
 		if (m_Sprite)
 		{
-			Color c = id >= 0 && id < colors.Length ? colors[id] : Color.white;
-			if (m_Flashing)
-				c.a = 0.5f + 0.5f * Mathf.Abs(Mathf.Sin(Time.time * 6f));
+			Color c = m_Skin ? m_Sprite.color : id >= 0 && id < colors.Length ? colors[id] : Color.white;
+			c.a = m_Flashing ? 0.5f + 0.5f * Mathf.Abs(Mathf.Sin(Time.time * 6f)) : 1f;
 			m_Sprite.color = c;
 		}
 		if (!slot || destroying)

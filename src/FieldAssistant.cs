@@ -122,10 +122,16 @@ public class FieldAssistant : MonoBehaviour
 
 	public Chip CreateChip(Slot slot, int id, string chipType)
 	{
-		GameObject o = new GameObject(chipType == "Sugar" ? "SugarChip" : chipType);
+		GameObject o = null;
+		if (chipType == "SimpleChip" && (ProfileAssistant.main.m_IsAnimColor || ProfileAssistant.main.m_IsPastelColor))
+			o = ContentAssistant.main.GetItem("SimpleChip" + id);
+		if (o)
+			o.name = chipType;
+		else
+			o = new GameObject(chipType == "Sugar" ? "SugarChip" : chipType, typeof(SpriteRenderer));
 		o.transform.SetParent(slot.transform);
 		o.transform.localPosition = Vector3.zero;
-		o.AddComponent<SpriteRenderer>().sortingLayerName = "Chips";
+		o.GetComponent<SpriteRenderer>().sortingLayerName = "Chips";
 		if (chipType != "SimpleChip")
 		{
 			GameObject part = new GameObject("Chip");

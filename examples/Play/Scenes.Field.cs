@@ -147,7 +147,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// Blocks, effects, the hand of the duel opponent, the boosters and the tutorial waves.
+	/// Blocks, effects, the hand of the duel opponent, the chips' debug colours, the boosters and the
+	/// tutorial waves.
 	/// </summary>
 	static void BuildBoardPrefabs()
 	{
@@ -179,6 +180,13 @@ public static partial class Scenes
 		TedsHand hand = Add<TedsHand>("Prefabs/TedsHand");
 		hand.hand = Add<Animation>("Prefabs/TedsHand/Hand");
 		Content(Host.MakePrefab(hand.gameObject));
+
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject chip = Prefab("SimpleChip" + i, typeof(SpriteRenderer), typeof(DebugPuzzleColor));
+			Set(chip.GetComponent<DebugPuzzleColor>(), "m_CharaNumber", i);
+			Content(chip);
+		}
 
 		foreach (System.Type type in new System.Type[] { typeof(BoosterBomb), typeof(BoosterHLine), typeof(BoosterVLine),
 			typeof(BoosterPickUp), typeof(BoosterColor), typeof(BoosterRainbow), typeof(BoosterLightning) })

@@ -201,6 +201,17 @@ public class RankingTests : GameTest
 		Assert.Null(Host.Find("UI/Debug"));
 	}
 
+	[Fact]
+	public void Debug_AnimColorTintsTheBoardsChips()
+	{
+		Open();
+		Click("UI/Debug/AnimColor");
+		Level.LoadLevel(1);
+		Host.Run(1f);
+		Chip chip = Slot.all.Values.Select(s => s.chip).First(c => c && c.id == 2);
+		Assert.Equal(new Color(0.7411765f, 1f, 0.9843137f), chip.GetComponent<SpriteRenderer>().color);
+	}
+
 	// SNS share
 	[Fact]
 	public void Share_ReachesTheShareSheetWithTextUrlAndCapture()
