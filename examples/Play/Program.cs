@@ -136,21 +136,24 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The pages shown (the active children of the root "UI", and the active roots) and every text
-	/// on screen with its path.
+	/// The pages shown (the active CPanels, else the active roots of a scene without pages) and every
+	/// text on screen with its path.
 	/// </summary>
 	static void Show()
 	{
 		List<string> pages = new List<string>();
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		foreach (CPanel panel in UnityEngine.Object.FindObjectsOfType<CPanel>())
 		{
-			if (t.parent == null)
+			pages.Add(PathOf(panel.transform));
+		}
+		if (pages.Count == 0)
+		{
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
-				pages.Add(t.name);
-			}
-			else if (t.parent.parent == null && t.parent.name == "UI")
-			{
-				pages.Add("UI/" + t.name);
+				if (t.parent == null)
+				{
+					pages.Add(t.name);
+				}
 			}
 		}
 		pages.Sort(StringComparer.Ordinal);
