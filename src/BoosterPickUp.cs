@@ -13,44 +13,11 @@ public class BoosterPickUp : IBoosterLogic
 
 	public override IEnumerator Logic()
 	{
-		if (spoon)
-			spoon.gameObject.SetActive(false);
-		yield return StartCoroutine(Utils.WaitFor(SessionAssistant.main.CanIWait, 0.1f));
-
-		foreach (Slot s in Slot.all.Values)
-			if (s && s.chip)
-			{
-				s.chip.StopFlash();
-				if (s.chip.id == PICK_NUMBER)
-					s.chip.Flashing();
-			}
-
-		SessionAssistant.main.m_IsSalmonWait = true;
-		Slot target = null;
-		while (target == null)
-		{
-			yield return 0;
-			if (Input.GetMouseButtonDown(0))
-			{
-				target = ControlAssistant.main.GetSlotFromTouch();
-				if (target && (!target.chip || target.chip.id != PICK_NUMBER))
-					target = null;
-			}
-		}
-
-		UIAssistant.main.ShowPage("Field");
-		TutorialActionPlay();
-		SessionAssistant.main.m_IsSalmonWait = false;
-		AudioAssistant.Shot("SalmonUpa");
-		foreach (Slot s in Slot.all.Values)
-			if (s && s.chip)
-				s.chip.StopFlash();
-		ProfileAssistant.main.local_profile["salmon3"]--;
-		ItemCounter.RefreshAll();
+		yield return StartCoroutine(TakeTap(PICK_NUMBER, "SalmonUpa"));
 		SessionAssistant.main.ChipAccele();
 
 		List<Sprite> sprites = SitoAnimationAssistant.main ? SitoAnimationAssistant.main.GetSitoAnimList((int)SitoAnimationAssistant.SkillAnimationNameType.PickUp) : null;
-		foreach (Slot s in Joined(target))
+		foreach (Slot s in Joined(m_Target))
 		{
 			FieldAssistant.main.BlockCrush(s.coord, true);
 			FieldAssistant.main.JellyCrush(s.coord);
