@@ -134,8 +134,8 @@ public class Chip : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Crushed by a companion's skill: the chip stays in its slot, busy, while the companion's
-	/// sprites play over it, and is then crushed.
+	/// Crushed by a companion's skill: the chip stays in its slot, busy, while an ActiveSkillPuzzle
+	/// plays the companion's sprites over it, and is then crushed.
 	/// </summary>
 	public void ActiveSkillDead(List<Sprite> sprites)
 	{
@@ -174,15 +174,13 @@ public class Chip : MonoBehaviour
 
 	IEnumerator SkillDeadRoutine(List<Sprite> sprites)
 	{
-		float t = 0f;
-		int frame = 0;
-		while (t < SKILL_DEATH_TIME)
-		{
-			if (m_Sprite && sprites != null && sprites.Count > 0)
-				m_Sprite.sprite = sprites[frame++ % sprites.Count];
-			t += Time.deltaTime;
-			yield return 0;
-		}
+		ActiveSkillPuzzle puzzle = ContentAssistant.main.GetItem<ActiveSkillPuzzle>("ActiveSkillPuzzle");
+		puzzle.transform.SetParent(transform);
+		puzzle.transform.localPosition = Vector3.zero;
+		Coroutine animation = StartCoroutine(puzzle.ActiveChipAnimation(sprites));
+		yield return new WaitForSeconds(SKILL_DEATH_TIME);
+		StopCoroutine(animation);
+		Destroy(puzzle.gameObject);
 		m_SkillDying = false;
 		DestroyChip();
 	}

@@ -45,6 +45,11 @@ public class Level
 			Debug.LogError("No level " + number);
 			return;
 		}
+		if (ProfileAssistant.main.local_profile["life"] <= 0)
+		{
+			UIAssistant.main.ShowPage("NotEnoughLifes");
+			return;
+		}
 		Play(all[number]);
 	}
 

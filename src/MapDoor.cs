@@ -126,8 +126,8 @@ public class MapDoor : MonoBehaviour {
 		}
 
 		if (CheckDiamond()) {
-			m_doorAssistant.SetDiamond (new UnityAction (OpenStage));
             m_doorAssistant.SetDiamond (new UnityAction (PurchaseDiamond));
+			m_doorAssistant.SetDiamond (new UnityAction (OpenStage));
 			m_doorAssistant.SetDiamond (new UnityAction (CallPreviousPage));
 			m_doorAssistant.SetDiamond (new UnityAction (DoorAssistant.main.Reset));
 			Debug.Log ("Diamond: SendOpenStage");

@@ -71,8 +71,8 @@ public class MessageAssistant : MonoBehaviour {
     void Start() {
         //setmessageされる前にロードされる可能性があるから暴発対策
         Invoke("LoadMessageBox", 1.0f);
-        // Only one ad manager is looked up, chosen by language. LoginRewardGet tests the same
-        // condition to pick which one to use.
+        // Only the ad manager of the language at start is looked up; LoginRewardGet looks up the
+        // other after a language change.
         if(LocalizationData.Entity.CurrentLanguage == AvailableLanguage.Japanese) {
             m_Maio = FindObjectOfType<MaioInitializer>().GetComponent<MaioInitializer>();
         } else {
@@ -192,11 +192,17 @@ public class MessageAssistant : MonoBehaviour {
     /// </summary>
     public void LoginRewardGet() {
         if (LocalizationData.Entity.CurrentLanguage == AvailableLanguage.Japanese) {
+            if (m_Maio == null) {
+                m_Maio = FindObjectOfType<MaioInitializer>().GetComponent<MaioInitializer>();
+            }
             if (!m_Maio.GetIsLoad()) {
                 Debug.Log("dont get load");
                 return;
             }
         } else {
+            if (m_UnityAd == null) {
+                m_UnityAd = FindObjectOfType<UnityAdManager>().GetComponent<UnityAdManager>();
+            }
             if (!m_UnityAd.GetIsLoad()) {
                 Debug.Log("dont get load");
                 return;

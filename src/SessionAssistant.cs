@@ -714,7 +714,13 @@ public class SessionAssistant : TutorialEventObject
 
 		ProfileAssistant.main.local_profile["seed"] += seedCount;
 		if (isChallenge)
+		{
 			challengeCount++;
+			// A won challenge closes its cherry node until the node's timer runs out.
+			CherryTimer timer = LevelCherryAssistant.main.GetCherryTimer(LevelCherryAssistant.main.currentLevel - 1);
+			timer.SaveNowTime();
+			timer.Initialized(LevelCherryAssistant.main.currentLevel);
+		}
 		else if (!level.cherry)
 			SaveClear(level);
 		UserProfileUtils.WriteProfileOnDevice(ProfileAssistant.main.local_profile);
@@ -753,6 +759,11 @@ public class SessionAssistant : TutorialEventObject
 		wait = true;
 		if (isChallenge)
 			challengeCount = 0;
+		if (!LevelProfile.main.cherry)
+		{
+			ProfileAssistant.main.local_profile["life"]--;
+			ProfileAssistant.main.SaveUserInventory();
+		}
 		EndTutorial();
 		yield return new WaitForSeconds(0.5f);
 		wait = false;

@@ -13,7 +13,7 @@ public static class Program
 {
 	const int FRAMES_BEFORE_COMMAND = 3;
 
-	const string HELP = "commands: wait SECONDS | click PATH | tap X Y | drag X1 Y1 X2 Y2 | key NAME | type TEXT | show | quit";
+	const string HELP = "commands: wait SECONDS | click PATH | tap X Y | drag X1 Y1 X2 Y2 | key NAME | type TEXT | pause | show | quit";
 
 	public static void Main()
 	{
@@ -105,6 +105,10 @@ public static class Program
 			break;
 		case "type":
 			Host.TypedText = rest;
+			break;
+		case "pause":
+			Host.Pause(true);
+			Host.Pause(false);
 			break;
 		case "show":
 			Show();

@@ -113,8 +113,25 @@ public static partial class Scenes
 	{
 		Page("YouWin");
 		ResultDrink drink = Add<ResultDrink>("UI/YouWin/Drink");
-		Add<Animator>("UI/YouWin/Drink");
-		Set(drink, "m_Sprite", Add<Image>("UI/YouWin/Drink/Image"));
+		Animator anim = Add<Animator>("UI/YouWin/Drink");
+		Image image = Add<Image>("UI/YouWin/Drink/Image");
+		Set(drink, "m_Sprite", image);
+		// The clip of ResultN grows the drink and fills it N times, a sound each time.
+		System.Action[] shots = { drink.ResultShot1, drink.ResultShot2, drink.ResultShot3 };
+		AnimationEvents clips = Add<AnimationEvents>("UI");
+		for (int n = 1; n <= 3; n++)
+		{
+			int stars = n;
+			clips.OnTrigger(anim, "Result" + stars, 1.0f, () =>
+			{
+				image.transform.localScale = Vector3.one;
+				for (int i = 0; i < stars; i++)
+				{
+					drink.ChangeImage();
+					shots[i]();
+				}
+			});
+		}
 		Set(drink, "m_ResultImages", new Sprite[] { Blank("Result0"), Blank("Result1"), Blank("Result2"), Blank("Result3") });
 		Set(drink, "m_ResultParticles", new ParticleSystem[] { Add<ParticleSystem>("UI/YouWin/Drink/Particle") });
 		ResultReward reward = Add<ResultReward>("UI/YouWin/Reward");
@@ -176,6 +193,10 @@ public static partial class Scenes
 		foreach (string wave in new string[] { "WaveLeft", "WaveRight", "WaveTop", "WaveBottom" })
 			Add<SpriteRenderer>("Prefabs/SimpleCrossMixEffect/" + wave);
 		Content(Host.MakePrefab(Go("Prefabs/SimpleCrossMixEffect")));
+
+		ActiveSkillPuzzle puzzle = Add<ActiveSkillPuzzle>("Prefabs/ActiveSkillPuzzle");
+		Set(puzzle, "m_SpriteRenderer", Add<SpriteRenderer>("Prefabs/ActiveSkillPuzzle"));
+		Content(Host.MakePrefab(puzzle.gameObject));
 
 		TedsHand hand = Add<TedsHand>("Prefabs/TedsHand");
 		hand.hand = Add<Animation>("Prefabs/TedsHand/Hand");

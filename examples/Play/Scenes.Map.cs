@@ -180,8 +180,16 @@ public static partial class Scenes
 		MapNotice("CrownShop", "Not enough crowns.", "LevelList");
 		MapNotice("NoMoreStage", "There are no more areas yet.", "LevelList");
 		MapNotice("UnLockEvent", "A new area is open!", "LevelList");
-		Add<Animator>("UI/UnLockEvent/Nyamecon");
-		Add<UnlockAnimation>("UI/UnLockEvent/Nyamecon");
+		Animator anim = Add<Animator>("UI/UnLockEvent/Nyamecon");
+		UnlockAnimation unlock = Add<UnlockAnimation>("UI/UnLockEvent/Nyamecon");
+		Add<AnimationEvents>("UI").OnBool(anim, "AnimState", 1.0f, on =>
+		{
+			if (on)
+			{
+				unlock.ShotOpenSE();
+				unlock.AnimEnd();
+			}
+		});
 		UnlockNyamecon nyamecon = Add<UnlockNyamecon>("UI/UnLockEvent/Nyamecon");
 		Set(nyamecon, "m_topNyameconImage", Add<Image>("UI/UnLockEvent/Nyamecon/Top"));
 		Set(nyamecon, "m_underNyameconImage", Add<Image>("UI/UnLockEvent/Nyamecon/Under"));
@@ -208,18 +216,16 @@ public static partial class Scenes
 		Btn("UI/LevelList/TripButton", trip.Play);
 	}
 
-	/// <summary>
-	/// A cleared challenge marks its count and gives a companion; leaving the page starts the
-	/// cherry node's timer.
-	/// </summary>
+	/// <summary>A cleared challenge marks its count and gives a companion.</summary>
 	static void BuildChallengeClear()
 	{
 		Page("ChallengeClear");
 		for (int i = 1; i <= 3; i++)
 		{
 			string path = "UI/ChallengeClear/Mark" + i;
-			Add<Animator>(path);
+			Animator anim = Add<Animator>(path);
 			ChallengeClearNumber mark = Add<ChallengeClearNumber>(path);
+			Add<AnimationEvents>("UI").OnBool(anim, "isEffect", 0.5f, on => { if (on) mark.ChangeSprite(); });
 			Set(mark, "m_ChallengeNumbers", i);
 			Set(mark, "m_challengeImage", Add<Image>(path));
 			Set(mark, "m_beforeSprite", Blank("ChallengeBefore"));
@@ -228,13 +234,6 @@ public static partial class Scenes
 		ChallengeUnlock unlock = Add<ChallengeUnlock>("UI/ChallengeClear/Companion");
 		Set(unlock, "m_SitoImage", Add<Image>("UI/ChallengeClear/Companion"));
 		Set(unlock, "m_SitoNumbers", new int[] { 0, 10, 20, 30, 40, 50 });
-		Btn("UI/ChallengeClear/Close", () =>
-		{
-			int cherryLevel = LevelCherryAssistant.main.currentLevel;
-			CherryTimer timer = LevelCherryAssistant.main.GetCherryTimer(cherryLevel - 1);
-			timer.SaveNowTime();
-			timer.Initialized(cherryLevel);
-			UIAssistant.main.ShowPage("LevelList");
-		});
+		Btn("UI/ChallengeClear/Close", () => UIAssistant.main.ShowPage("LevelList"));
 	}
 }

@@ -78,11 +78,14 @@ public class BoardTests : GameTest
 
 		Swap(3, 1, 3, 2);
 		Assert.True(Host.RunUntil(() => Shown("YouWin"), 5f));
-		Host.Run(0.5f);
+		Host.Run(1.5f);
 
 		Assert.True(Session.isFirstClear);
 		Assert.InRange(Session.stars, 1, 3);
-		Assert.Contains("Result" + Session.stars, Host.Find("UI/YouWin/Drink").GetComponent<Animator>().Triggers);
+		Image drink = Host.Find("UI/YouWin/Drink/Image").GetComponent<Image>();
+		Assert.Equal("Result" + Session.stars, drink.sprite.name);
+		Assert.Equal(Vector3.one, drink.transform.localScale);
+		Assert.Equal("Result" + Session.stars, AudioAssistant.main.last_shot);
 		Assert.Equal(Session.seedCount.ToString(), Host.Find("UI/YouWin/Poko").GetComponent<Text>().text.Split('個')[0]);
 		Assert.Equal(2, Host.Find("UI/YouWin/Reward").transform.childCount);
 		UserProfile saved = UserProfileUtils.ReadProfileFromDevice();

@@ -103,7 +103,11 @@ public class BoosterTests : GameTest
 		Press(1);
 		var split = Split(s => Mathf.Abs(s.x - 3) <= 1 && Mathf.Abs(s.y - 3) <= 1);
 		Tap(ChipAt(3, 3));
+		ActiveSkillPuzzle puzzle = null;
+		Assert.True(Host.RunUntil(() => (puzzle = UnityEngine.Object.FindObjectOfType<ActiveSkillPuzzle>())
+			&& puzzle.GetComponent<SpriteRenderer>().sprite != null, 5f));
 		AssertCrush(split);
+		Assert.False(UnityEngine.Object.FindObjectOfType<ActiveSkillPuzzle>());
 	}
 
 	[Theory]
@@ -227,7 +231,35 @@ public class BoosterTests : GameTest
 		Assert.Equal(mix, found == null ? null : found.function);
 	}
 
-	// Job 12: the chip at 2x3 is swapped onto 3x3; the mix clears its pattern around 3x3.
+	/// <summary>
+	/// The player's match that leaves a bomb of colour id at x,y: the chip on the shape's first cell
+	/// is swapped onto its second and lines up with the rest (four in a row, five, or three and
+	/// three); a column's bomb then falls to x,y. The other plain chips are dealt afresh first.
+	/// </summary>
+	static void MatchBomb(string type, int x, int y, int id)
+	{
+		(int dx, int dy)[] shape = type switch
+		{
+			"HLineBomb" => new[] { (0, 1), (0, 0), (-1, 0), (1, 0), (2, 0) },
+			"VLineBomb" => new[] { (-1, 1), (0, 1), (0, 0), (0, 2), (0, 3) },
+			"SimpleBomb" => new[] { (-1, 0), (0, 0), (0, 1), (0, 2), (1, 0), (2, 0) },
+			"ColorBomb" => new[] { (0, 1), (0, 0), (-2, 0), (-1, 0), (1, 0), (2, 0) },
+			_ => null,
+		};
+		if (shape == null)
+			return;
+		foreach (Slot s in Slot.all.Values)
+			if (s.chip.chipType == "SimpleChip")
+				s.chip.id = (s.x + 2 * s.y) % 4;
+		foreach (var (dx, dy) in shape.Where((c, i) => i != 1))
+			ChipAt(x + dx, y + dy).id = id;
+		Host.Drag(At(x + shape[0].dx, y + shape[0].dy).transform.position, At(x + shape[1].dx, y + shape[1].dy).transform.position);
+		Settle();
+		Assert.Equal(type, ChipAt(x, y).chipType);
+	}
+
+	// Job 12: bombs made by matches at 3x2 and 3x3; the one at 3x2 is swapped onto 3x3 and the
+	// mix clears its pattern around 3x3.
 	[Theory]
 	[InlineData("SimpleBomb", "SimpleBomb", "square")]
 	[InlineData("HLineBomb", "HLineBomb", "band")]
@@ -238,9 +270,9 @@ public class BoosterTests : GameTest
 	public void BombMix_SwappedOnTheField_ClearsItsPattern(string moved, string other, string pattern)
 	{
 		Play();
-		FieldAssistant.main.AddPowerup(new int2(2, 3), moved);
-		FieldAssistant.main.AddPowerup(new int2(3, 3), other);
-		Host.Step();
+		MatchBomb(moved, 3, 2, 4);
+		MatchBomb(other, 3, 3, 5);
+		int moves = Session.movesCount;
 		int colour = ChipAt(3, 3).id;
 		Func<Slot, bool> rule = s =>
 		{
@@ -256,9 +288,9 @@ public class BoosterTests : GameTest
 			}
 		};
 		var split = Split(rule);
-		Host.Drag(At(2, 3).transform.position, At(3, 3).transform.position);
+		Host.Drag(At(3, 2).transform.position, At(3, 3).transform.position);
 		AssertCrush(split);
 		Settle();
-		Assert.Equal(23, Session.movesCount);
+		Assert.Equal(moves - 1, Session.movesCount);
 	}
 }

@@ -34,11 +34,12 @@ public class ManagersTests : GameTest
 	[Fact]
 	public void Language_ChosenInOptions_ChangesTheTexts()
 	{
-		LastLogin(DateTime.Now);
+		LastLogin(DateTime.Now.AddDays(-1));
 		StartGame();
-		Host.Run(1f);
+		Host.Run(1.5f);
+		Click("UI/MessageWindow/Close");
 		Assert.Equal(AvailableLanguage.Japanese, LocalizationData.Entity.CurrentLanguage);
-		Assert.StartsWith("次のボーナスまで", Text("UI/LoginBonusPanel/NextTimer"));
+		Assert.Equal("ログインボーナスを受け取れます！", Text("UI/LoginBonusPanel/NextTimer"));
 
 		Click("UI/HUD/OptionButton");
 		Dropdown menu = Host.Find("UI/Option/Language").GetComponent<Dropdown>();
@@ -49,7 +50,9 @@ public class ManagersTests : GameTest
 
 		Assert.Equal(AvailableLanguage.English, LocalizationData.Entity.CurrentLanguage);
 		Assert.True(Shown("LoginBonusPanel"));
-		Assert.StartsWith("Next bonus in ", Text("UI/LoginBonusPanel/NextTimer"));
+		Assert.Equal("Daily bonus ready!", Text("UI/LoginBonusPanel/NextTimer"));
+		Host.Tap(Vector2.zero);
+		Assert.False(MessageAssistant.main.m_IsFirstLoad);
 	}
 
 	// Job 4: the first claim

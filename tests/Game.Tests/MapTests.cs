@@ -122,6 +122,9 @@ public class MapTests : GameTest
 		Click("UI/Door/Flower");
 		Assert.True(Shown("UnLockEvent"));
 		Assert.Equal(new[] { 11, 1 }, new[] { Saved.current_level, Saved.unlock_stage });
+		Host.Run(1.5f);
+		Assert.Equal("SalmonFanfare", AudioAssistant.main.last_shot);
+		Assert.False(Host.Find("UI/UnLockEvent/Nyamecon").GetComponent<Animator>().GetBool("AnimState"));
 
 		Click("UI/UnLockEvent/Close");
 		Host.Run(6f);
@@ -140,12 +143,15 @@ public class MapTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(30, "UnLockEvent", 0, 11)]
-	[InlineData(29, "CrownShop", 29, 10)]
-	public void Door_Crowns_PayForTheNextArea(int crowns, string page, int crownsLeft, int current)
+	[InlineData(0, 30, "UnLockEvent", 0, 11)]
+	[InlineData(0, 29, "CrownShop", 29, 10)]
+	[InlineData(5, 40, "UnLockEvent", 10, 61)]
+	public void Door_Crowns_PayForTheNextArea(int stage, int crowns, string page, int crownsLeft, int current)
 	{
-		OpenMap(10, 10, 0, p => p["crown"] = crowns);
-		Click(Door(0));
+		OpenMap(Scenes.DoorLevels[stage], Scenes.DoorLevels[stage], stage, p => p["crown"] = crowns);
+		LevelList.main.OpenMap(stage / 4);
+		Host.Step(2);
+		Click(Door(stage));
 		Click("UI/Door/Crown");
 		Assert.True(Shown(page));
 		Assert.Equal(new[] { crownsLeft, current }, new[] { Saved["crown"], Saved.current_level });
@@ -185,8 +191,12 @@ public class MapTests : GameTest
 		Assert.Equal(1, SessionAssistant.main.challengeCount);
 		Assert.True(Host.Find("UI/ChallengeClear/Mark1").GetComponent<Animator>().GetBool("isEffect"));
 		Assert.Equal(companions + 1, Enumerable.Range(0, 6).Sum(i => Saved["salmon" + i]));
+		Assert.Equal(1, PlayerPrefs.GetInt("CherryTimer1IsSave"));
+		Host.Run(1f);
+		Assert.Equal("ChallengeAfter", Host.Find("UI/ChallengeClear/Mark1").GetComponent<Image>().sprite.name);
 
 		Click("UI/ChallengeClear/Close");
+		Assert.True(Shown("LevelList"));
 		Host.Step(2);
 		Assert.True(Active(cherry + "/Timer"));
 		Assert.StartsWith("00:59:", Host.Find(cherry + "/Timer").GetComponent<TextMesh>().text);

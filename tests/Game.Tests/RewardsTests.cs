@@ -67,7 +67,11 @@ public class RewardsTests : GameTest
 		Host.Run(1.5f);
 		Assert.Contains(Text("UI/AmidaResult/Day"), SocialConnector.SocialConnector.LastText);
 		Assert.Contains(Text("UI/AmidaResult/Item"), SocialConnector.SocialConnector.LastText);
+		Host.Pause(true);
+		Host.Pause(false);
+		Assert.Equal("1,1", Records().Last());
 
+		Click("UI/MessageWindow/Close");
 		Click("UI/AmidaResult/Close");
 		Assert.False(Click("UI/LevelList/FortuneButton"));
 		FortuneAssistant.main.EnterFortunePrompt();
@@ -130,31 +134,45 @@ public class RewardsTests : GameTest
 		Assert.True(Shown("NotCrown"));
 	}
 
-	[Theory]
-	[InlineData(10, 0, 1, "NotEnoughLifes")]
-	[InlineData(9, 9, 0, "NotCrown")]
-	public void Life_CostsTenCrowns(int crowns, int crownsAfter, int lives, string page)
+	/// <summary>Level 3 from its map button: false when it does not start, else lost with its moves used up.</summary>
+	static bool PlayAndLose()
 	{
-		Start(p => { p["crown"] = crowns; p["life"] = 0; });
-		Click("UI/HUD/LifeButton");
-		Assert.True(Shown("NotEnoughLifes"));
-		PlayerPrefs.SetInt("MOVIE_LIFE", 1);
-		Click("UI/NotEnoughLifes/Crown");
-		Assert.Equal(new[] { crownsAfter, lives }, new[] { Profile["crown"], Profile["life"] });
-		Assert.True(Shown(page));
+		Click("Map/LevelMap1/MapLocation1/Level3");
+		if (!Shown("Field"))
+			return false;
+		SessionAssistant.main.movesCount = 0;
+		Assert.True(Host.RunUntil(() => Shown("YouLose"), 5f));
+		Click("UI/YouLose/Back");
+		return true;
 	}
 
 	[Fact]
-	public void Life_ByAd_OnceAPeriod()
+	public void Life_SpentByLostLevels_ComesBackByAnAdOrTenCrowns()
 	{
 		PlayerPrefs.SetInt("MOVIE_LIFE", 1);
-		Start(p => p["life"] = 0);
-		Click("UI/HUD/LifeButton");
+		Start(p => { p.current_level = 3; p["crown"] = 10; });
+		for (int lives = 4; lives >= 0; lives--)
+		{
+			Assert.True(PlayAndLose());
+			Assert.Equal(lives, UserProfileUtils.ReadProfileFromDevice()["life"]);
+		}
+		Assert.False(PlayAndLose());
+		Assert.True(Shown("NotEnoughLifes"));
 		Assert.Equal("1", Text("UI/NotEnoughLifes/Movie/Count"));
 		Assert.True(Click("UI/NotEnoughLifes/Movie"));
-		Assert.Equal(1, Profile["life"]);
 		Assert.Equal("0", Text("UI/NotEnoughLifes/Movie/Count"));
 		Assert.False(Click("UI/NotEnoughLifes/Movie"));
+		Click("UI/NotEnoughLifes/Close");
+		Assert.True(PlayAndLose());
+
+		Assert.False(PlayAndLose());
+		Click("UI/NotEnoughLifes/Crown");
+		Assert.Equal(new[] { 0, 1 }, new[] { Profile["crown"], Profile["life"] });
+		Click("UI/NotEnoughLifes/Close");
+		Assert.True(PlayAndLose());
+		Click("UI/HUD/LifeButton");
+		Click("UI/NotEnoughLifes/Crown");
+		Assert.True(Shown("NotCrown"));
 	}
 
 	[Fact]
