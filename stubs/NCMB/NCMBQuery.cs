@@ -28,48 +28,15 @@ namespace NCMB
 			return this;
 		}
 
-		public NCMBQuery<T> WhereNotEqualTo(string key, object value)
-		{
-			m_Conditions.Add(o => { object v; return !o.TryGetValue(key, out v) || !Same(v, value); });
-			return this;
-		}
-
 		public NCMBQuery<T> WhereGreaterThan(string key, object value)
 		{
 			return Where(key, value, c => c > 0);
-		}
-
-		public NCMBQuery<T> WhereGreaterThanOrEqualTo(string key, object value)
-		{
-			return Where(key, value, c => c >= 0);
-		}
-
-		public NCMBQuery<T> WhereLessThan(string key, object value)
-		{
-			return Where(key, value, c => c < 0);
-		}
-
-		public NCMBQuery<T> WhereLessThanOrEqualTo(string key, object value)
-		{
-			return Where(key, value, c => c <= 0);
-		}
-
-		public NCMBQuery<T> OrderByAscending(string key)
-		{
-			m_Orders.Clear();
-			return AddAscendingOrder(key);
 		}
 
 		public NCMBQuery<T> OrderByDescending(string key)
 		{
 			m_Orders.Clear();
 			return AddDescendingOrder(key);
-		}
-
-		public NCMBQuery<T> AddAscendingOrder(string key)
-		{
-			m_Orders.Add(new KeyValuePair<string, bool>(key, false));
-			return this;
 		}
 
 		public NCMBQuery<T> AddDescendingOrder(string key)

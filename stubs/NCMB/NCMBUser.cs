@@ -1,15 +1,13 @@
 // Stand-in for the mobile backend SDK: a user account, kept under <DataPath>/users/.
 using System;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace NCMB
 {
 	public class NCMBUser : NCMBObject
 	{
 		const string USER_NAME = "userName";
-		const string PASSWORD_HASH = "passwordHash";
+		const string PASSWORD = "password";
 
 		public static NCMBUser CurrentUser { get; private set; }
 
@@ -43,7 +41,7 @@ namespace NCMB
 			}
 			if (error == null)
 			{
-				this[PASSWORD_HASH] = Hash(Password);
+				this[PASSWORD] = Password;
 				Save();
 				CurrentUser = this;
 			}
@@ -59,7 +57,7 @@ namespace NCMB
 			if (error == null)
 			{
 				NCMBUser user = Find(name);
-				if (user != null && password != null && Equals(user[PASSWORD_HASH], Hash(password)))
+				if (user != null && Equals(user[PASSWORD], password))
 				{
 					CurrentUser = user;
 				}
@@ -104,11 +102,6 @@ namespace NCMB
 				}
 			}
 			return null;
-		}
-
-		static string Hash(string password)
-		{
-			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password)));
 		}
 	}
 }

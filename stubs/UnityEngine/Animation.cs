@@ -10,7 +10,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
 		public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public bool playAutomatically { get; set; } = true;
 
 		public AnimationState this[string name] { get { return State(name); } }
 
@@ -36,17 +35,6 @@ namespace UnityEngine
 			return s;
 		}
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			m_States[newName] = new AnimationState(newName, clip);
-		}
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s;
-			return m_States.TryGetValue(name, out s) ? s.clip : (m_Clip != null && m_Clip.name == name ? m_Clip : null);
-		}
-
 		public bool Play()
 		{
 			return m_Clip != null && Play(m_Clip.name);
@@ -61,29 +49,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s;
-			return m_States.TryGetValue(name, out s) && s.playing;
-		}
-
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; }
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s;
-			if (m_States.TryGetValue(name, out s)) { s.enabled = false; s.time = 0f; }
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in m_States.Values) s.time = 0f;
 		}
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }

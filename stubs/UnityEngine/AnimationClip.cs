@@ -7,7 +7,5 @@ namespace UnityEngine
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 
 		public float length { get; set; }
-		public float frameRate { get; set; } = 60f;
-		public bool legacy { get; set; } = true;
 	}
 }

@@ -20,12 +20,6 @@ namespace UnityEngine
 			set { if (m_Enabled == value) return; m_Time = time; m_Since = Time.time; m_Enabled = value; }
 		}
 
-		public float speed
-		{
-			get { return m_Speed; }
-			set { m_Time = time; m_Since = Time.time; m_Speed = value; }
-		}
-
 		public float time
 		{
 			get { return m_Enabled ? m_Time + (Time.time - m_Since) * m_Speed : m_Time; }

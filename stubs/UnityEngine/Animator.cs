@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, int> m_Integers = new Dictionary<int, int>();
-		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
 		readonly HashSet<int> m_SetTriggers = new HashSet<int>();
 		int m_StateHash;
 		float m_StateTime;
@@ -58,11 +57,6 @@ namespace UnityEngine
 			m_Playback = true;
 		}
 
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
-		{
-			Play(stateName, layer, normalizedTime);
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			float t = m_StateTime;
@@ -77,24 +71,6 @@ namespace UnityEngine
 			m_Playback = false;
 		}
 
-		public void StartPlayback()
-		{
-			if (m_Playback) return;
-			m_StateStart = Time.time;
-			m_Playback = true;
-		}
-
-		public void Rebind()
-		{
-			m_Bools.Clear();
-			m_Integers.Clear();
-			m_Floats.Clear();
-			m_SetTriggers.Clear();
-			m_StateHash = 0;
-			m_StateTime = 0f;
-			m_StateStart = Time.time;
-		}
-
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { m_SetTriggers.Add(id); Triggers.Add(NameOf(id)); }
 		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
@@ -104,18 +80,11 @@ namespace UnityEngine
 		public bool IsTriggerSet(string name) { return m_SetTriggers.Contains(StringToHash(name)); }
 
 		public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { m_Bools[id] = value; }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
 
 		public void SetInteger(string name, int value) { m_Integers[StringToHash(name)] = value; }
-		public void SetInteger(int id, int value) { m_Integers[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public int GetInteger(int id) { int v; return m_Integers.TryGetValue(id, out v) ? v : 0; }
-
-		public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { m_Floats[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-		public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 	}
 }

@@ -19,12 +19,7 @@ namespace UnityEngine
 		}
 
 		public int shortNameHash { get { return m_ShortNameHash; } }
-		public int fullPathHash { get { return m_FullPathHash; } }
-		public int nameHash { get { return m_FullPathHash; } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float length { get { return m_Length; } }
-		public float speed { get { return m_Speed; } }
-		public bool loop { get { return false; } }
 
 		public bool IsName(string name)
 		{

@@ -9,16 +9,12 @@ namespace UnityEngine
 		static readonly byte[] s_BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string version { get; internal set; } = "1.0";
 		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string persistentDataPath { get { return Folder(Host.DataPath); } }
 		public static string temporaryCachePath { get { return Folder(Path.Combine(Host.DataPath, "Cache")); } }
-		public static string loadedLevelName { get { return Engine.s_CurrentScene; } }
 
 		static string Folder(string path)
 		{
@@ -27,8 +23,6 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-
-		public static void LoadLevel(string name) { Engine.s_PendingLoad = name; }
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -43,12 +37,6 @@ namespace UnityEngine
 			string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, s_BlankPng);
-		}
-
-		public static void Quit()
-		{
-			Debug.Log("Quit");
-			Host.QuitRequested = true;
 		}
 	}
 }

@@ -12,6 +12,5 @@ namespace UnityEngine
 		public bool isDone { get { return m_IsDone; } internal set { m_IsDone = value; } }
 		public float progress { get { return m_Progress; } internal set { m_Progress = value; } }
 		public bool allowSceneActivation { get { return m_AllowSceneActivation; } set { m_AllowSceneActivation = value; } }
-		public int priority { get; set; }
 	}
 }

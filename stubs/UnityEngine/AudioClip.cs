@@ -3,13 +3,11 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public AudioClip() { }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 
 		public float length { get; set; }
 		public int frequency { get; private set; } = 44100;
 		public int channels { get; private set; } = 1;
-		public int samples { get { return (int)(length * frequency); } }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{

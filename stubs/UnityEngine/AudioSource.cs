@@ -15,9 +15,7 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-		public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
 		public bool isPlaying
@@ -28,15 +26,6 @@ namespace UnityEngine
 				if (clip == null) return m_Playing = false;
 				if (!loop && (Time.time - m_StartTime) * Mathf.Abs(m_Pitch) >= clip.length) return m_Playing = false;
 				return true;
-			}
-		}
-
-		public float time
-		{
-			get
-			{
-				if (!isPlaying || clip.length <= 0f) return 0f;
-				return Mathf.Repeat((Time.time - m_StartTime) * Mathf.Abs(m_Pitch), clip.length);
 			}
 		}
 
@@ -57,10 +46,6 @@ namespace UnityEngine
 			m_Playing = true;
 			m_StartTime = Time.time;
 		}
-
-		public void Stop() { m_Playing = false; }
-
-		public void Pause() { m_Playing = false; }
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 

@@ -15,7 +15,5 @@ namespace UnityEngine
 				if (m_GameObject != null) Engine.Refresh(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 }

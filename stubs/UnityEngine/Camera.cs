@@ -5,12 +5,8 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
 
 		public static Camera main
 		{
@@ -25,7 +21,6 @@ namespace UnityEngine
 				return first;
 			}
 		}
-		public static Camera[] allCameras { get { return Active().ToArray(); } }
 
 		static List<Camera> Active()
 		{
@@ -49,13 +44,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			float h = orthographicSize, w = h * aspect;
 			return new Vector3(((p.x - c.x) / w + 1f) / 2f * Screen.width, ((p.y - c.y) / h + 1f) / 2f * Screen.height, p.z - c.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 p)
-		{
-			Vector3 s = WorldToScreenPoint(p);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		}
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		Transform m_Transform;
 		string m_Tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -164,12 +163,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) { return Engine.FindActive(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();

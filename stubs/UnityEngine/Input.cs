@@ -14,12 +14,8 @@ namespace UnityEngine
 		internal static readonly List<Touch> s_Touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool anyKey { get { return s_Keys.Count > 0 || s_Mouse[0] || s_Mouse[1] || s_Mouse[2]; } }
 
-		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_KeyDown.TryGetValue(key, out int f) && f == Time.frameCount; }
-		public static bool GetKeyUp(KeyCode key) { return s_KeyUp.TryGetValue(key, out int f) && f == Time.frameCount; }
 
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button] == Time.frameCount; }
@@ -27,7 +23,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_Touches.Count; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
-		public static Touch[] touches { get { return s_Touches.ToArray(); } }
 
 		// Presses and releases take effect on the next frame.
 		internal static void SetKey(KeyCode key, bool down)

@@ -23,31 +23,15 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public int GetInstanceID() { return base.GetHashCode(); }
-
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
 		{
 			if (!obj) return;
 			Engine.QueueDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject;
-			if (target is Component c) go = c.gameObject;
-			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
-		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, parent, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, parent, true, position, rotation); }
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, position, rotation); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
@@ -63,6 +47,5 @@ namespace UnityEngine
 				list.Add((T)o);
 			return list.ToArray();
 		}
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.FindObjects(type, false)).ToArray(); }
 	}
 }

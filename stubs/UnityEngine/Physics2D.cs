@@ -12,7 +12,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public static Collider2D[] OverlapPointAll(Vector2 point) { return OverlapPointAll(point, -1); }
 		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask)
 		{
 			List<Collider2D> hits = new List<Collider2D>();

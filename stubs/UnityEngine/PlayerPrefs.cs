@@ -56,7 +56,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Values.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.strings.TryGetValue(key, out string v) ? v : defaultValue; }
@@ -70,7 +69,5 @@ namespace UnityEngine
 			Store s = Values;
 			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
 		}
-		public static void DeleteKey(string key) { Remove(Values, key); Save(); }
-		public static void DeleteAll() { s_Store = new Store(); s_LoadedFrom = Host.DataPath; Save(); }
 	}
 }

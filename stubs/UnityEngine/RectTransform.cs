@@ -16,9 +16,6 @@ namespace UnityEngine
 			set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
 		}
 		public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-		public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-		public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
 		public Vector2 offsetMin
 		{
 			get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }

@@ -10,6 +10,5 @@ namespace UnityEngine
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 		public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value ?? "Default"; } }
-		public bool isVisible { get { return m_Enabled && gameObject && gameObject.activeInHierarchy; } }
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		static string Clean(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			path = Clean(path);
@@ -45,7 +44,6 @@ namespace UnityEngine
 			foreach (Object o in LoadAll(path, typeof(T))) list.Add((T)o);
 			return list.ToArray();
 		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
 			path = Clean(path);
@@ -80,14 +78,6 @@ namespace UnityEngine
 				if (o && type.IsInstanceOfType(o) && !list.Contains(o)) list.Add(o);
 			return list.ToArray();
 		}
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in FindObjectsOfTypeAll(typeof(T))) list.Add((T)o);
-			return list.ToArray();
-		}
-
-		public static void UnloadUnusedAssets() { }
 
 		static void AddTree(GameObject go, List<GameObject> all)
 		{

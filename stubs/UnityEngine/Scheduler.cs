@@ -151,14 +151,6 @@ namespace UnityEngine
 					i.done = true;
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (Invocation i in s_Invokes)
-				if (!i.done && ReferenceEquals(i.owner, owner) && (methodName == null || i.method == methodName))
-					return true;
-			return false;
-		}
-
 		internal static void RunInvokes()
 		{
 			foreach (Invocation i in s_Invokes.ToArray())

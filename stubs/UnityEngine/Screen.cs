@@ -5,7 +5,5 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 640;
 		public static int height { get; internal set; } = 1136;
-		public static float dpi { get { return 326f; } }
-		public static int sleepTimeout { get; set; }
 	}
 }

@@ -18,9 +18,6 @@ namespace UnityEngine
 		}
 
 		public Texture2D texture { get { return m_Texture; } }
-		public Rect rect { get { return m_Rect; } }
-		public Vector2 pivot { get { return m_Pivot; } }
-		public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		byte[] m_Bytes = new byte[0];
 
-		public TextAsset() { }
 		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
@@ -19,7 +18,6 @@ namespace UnityEngine
 				return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
 			}
 		}
-		public byte[] bytes { get { return m_Bytes; } }
 
 		public override string ToString() { return text; }
 	}

@@ -9,9 +9,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get { return s_FrameTime * s_TimeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get { return s_FrameTime; } }
-		public static float unscaledTime { get { return (float)s_Unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale

@@ -8,8 +8,6 @@ namespace UnityEngine
 
 		TouchScreenKeyboard(string text) { m_Text = text ?? ""; m_Active = true; }
 
-		public static bool isSupported { get { return true; } }
-
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.Default, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string textPlaceholder = "")
 		{
 			return new TouchScreenKeyboard(text);
@@ -17,7 +15,5 @@ namespace UnityEngine
 
 		public string text { get { return Host.TypedText ?? m_Text; } set { m_Text = value ?? ""; } }
 		public bool done { get { return Host.TypedText != null; } }
-		public bool wasCanceled { get { return false; } }
-		public bool active { get { return m_Active && !done; } set { m_Active = value; } }
 	}
 }

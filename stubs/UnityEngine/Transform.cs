@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
@@ -31,9 +30,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -42,7 +38,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public void SetParent(Transform parent) { SetParent(parent, true); }
@@ -70,23 +65,8 @@ namespace UnityEngine
 			Engine.RefreshTree(m_GameObject);
 		}
 
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.m_Parent != null) t = t.m_Parent;
-				return t;
-			}
-		}
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (ReferenceEquals(t, parent)) return true;
-			return false;
-		}
 
 		public Transform Find(string name)
 		{
@@ -101,23 +81,8 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
-
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			List<Transform> list = m_Parent.m_Children;
-			list.Remove(this);
-			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 

@@ -6,9 +6,7 @@ namespace UnityEngine.Advertisements
 		// How many ads were shown (not Unity API: for hosts and tests).
 		public static int ShowCount;
 
-		public static bool isSupported { get { return true; } }
 		public static bool isInitialized { get; private set; }
-		public static bool isShowing { get { return false; } }
 		public static string gameId { get; private set; }
 		public static bool testMode { get; private set; }
 
@@ -19,12 +17,7 @@ namespace UnityEngine.Advertisements
 			isInitialized = true;
 		}
 
-		public static bool IsReady() { return IsReady(null); }
 		public static bool IsReady(string placementId) { return isInitialized; }
-
-		public static void Show() { Show(null, null); }
-		public static void Show(string placementId) { Show(placementId, null); }
-		public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{

@@ -8,11 +8,6 @@ namespace UnityEngine.Analytics
 		// Every custom event sent, in order (not Unity API: for hosts and tests).
 		public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Events = new List<KeyValuePair<string, IDictionary<string, object>>>();
 
-		public static AnalyticsResult CustomEvent(string customEventName)
-		{
-			return CustomEvent(customEventName, new Dictionary<string, object>());
-		}
-
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			if (string.IsNullOrEmpty(customEventName)) return AnalyticsResult.InvalidData;

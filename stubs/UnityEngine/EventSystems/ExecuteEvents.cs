@@ -7,21 +7,11 @@ namespace UnityEngine.EventSystems
 	{
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
-		public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, e) => h.OnPointerClick(e as PointerEventData); } }
-		public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, e) => h.OnPointerDown(e as PointerEventData); } }
-		public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, e) => h.OnPointerUp(e as PointerEventData); } }
-		public static EventFunction<IDragHandler> dragHandler { get { return (h, e) => h.OnDrag(e as PointerEventData); } }
-
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
 		{
 			List<T> handlers = GetHandlers<T>(target);
 			foreach (T handler in handlers) functor(handler, eventData);
 			return handlers.Count > 0;
-		}
-
-		public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-		{
-			return GetHandlers<T>(go).Count > 0;
 		}
 
 		static List<T> GetHandlers<T>(GameObject target) where T : IEventSystemHandler

@@ -11,15 +11,10 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			string m_Text;
-			Sprite m_Image;
 
-			public OptionData() { }
 			public OptionData(string text) { m_Text = text; }
-			public OptionData(Sprite image) { m_Image = image; }
-			public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 
 			public string text { get { return m_Text; } set { m_Text = value; } }
-			public Sprite image { get { return m_Image; } set { m_Image = value; } }
 		}
 
 		[Serializable]
@@ -54,21 +49,6 @@ namespace UnityEngine.UI
 		{
 			if (!m_CaptionText) return;
 			m_CaptionText.text = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)].text ?? "" : "";
-		}
-
-		public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
-
-		public void AddOptions(List<string> options)
-		{
-			foreach (string o in options) m_Options.Add(new OptionData(o));
-			RefreshShownValue();
-		}
-
-		public void ClearOptions()
-		{
-			m_Options.Clear();
-			m_Value = 0;
-			RefreshShownValue();
 		}
 	}
 }

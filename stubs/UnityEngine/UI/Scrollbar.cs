@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 		public class ScrollEvent : UnityEvent<float> { }
 
 		float m_Value;
-		float m_Size = 0.2f;
 		ScrollEvent m_OnValueChanged = new ScrollEvent();
 
 		public float value
@@ -24,8 +23,5 @@ namespace UnityEngine.UI
 				m_OnValueChanged.Invoke(v);
 			}
 		}
-
-		public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-		public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 	}
 }

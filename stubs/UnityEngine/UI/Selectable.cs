@@ -8,7 +8,5 @@ namespace UnityEngine.UI
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
 		public virtual bool IsInteractable() { return m_Interactable; }
-
-		protected bool IsActiveAndInteractable() { return enabled && gameObject && gameObject.activeInHierarchy && IsInteractable(); }
 	}
 }

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Toggle.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
@@ -23,11 +22,6 @@ namespace UnityEngine.UI
 				m_IsOn = value;
 				onValueChanged.Invoke(m_IsOn);
 			}
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (IsActiveAndInteractable()) isOn = !isOn;
 		}
 	}
 }

@@ -1,8 +1,0 @@
-// Stand-in for the Unity engine: UnityEngine.EventSystems.IPointerClickHandler.
-namespace UnityEngine.EventSystems
-{
-	public interface IPointerClickHandler : IEventSystemHandler
-	{
-		void OnPointerClick(PointerEventData eventData);
-	}
-}

@@ -1,7 +1,0 @@
-// Stand-in for the Unity engine: UnityEngine.MeshRenderer.
-namespace UnityEngine
-{
-	public class MeshRenderer : Renderer
-	{
-	}
-}
