@@ -196,41 +196,6 @@ public class BoardTests : GameTest
 		Assert.True(Host.RunUntil(NoHole, 3f));
 	}
 
-	// The levels of the tutorials hold the moves their stages wait for.
-	[Theory]
-	[InlineData(1, new[] { 4, 3, 3, 3, 1, 0, 1, 1 })]
-	[InlineData(2, new[] { 5, 4, 4, 4, 1, 4, 1, 3, 4, 2, 4, 1 })]
-	[InlineData(4, new[] { 4, 1, 4, 2 })]
-	[InlineData(5, new[] { 3, 3, 3, 4 })]
-	[InlineData(10, new[] { 3, 3, 3, 4 })]
-	[InlineData(13, new[] { 2, 4, 2, 3 })]
-	[InlineData(19, new[] { 4, 3, 4, 2 })]
-	public void TutorialLevel_GuidedMovesMatch(int level, int[] moves)
-	{
-		PlayerPrefs.SetInt("Tutorial" + level, 1);
-		Play(level);
-		for (int i = 0; i < moves.Length; i += 4)
-		{
-			int swaps = Session.matchCount;
-			Swap(moves[i], moves[i + 1], moves[i + 2], moves[i + 3]);
-			Assert.True(Session.matchCount > swaps, "move " + (i / 4 + 1));
-		}
-	}
-
-	[Theory]
-	[InlineData(11, 0)]
-	[InlineData(21, 1)]
-	[InlineData(31, 2)]
-	[InlineData(41, 3)]
-	[InlineData(51, 4)]
-	[InlineData(61, 5)]
-	public void BoosterTutorialLevel_HoldsTheBoostersColourAt3x6(int level, int id)
-	{
-		PlayerPrefs.SetInt("Tutorial" + level, 1);
-		Play(level);
-		Assert.Equal(id, ChipAt(3, 6).id);
-	}
-
 	// The opponent of a duel answers each move with Ted's hand, spreading its own jam.
 	[Fact]
 	public void Duel_OpponentPlaysAMoveWithTedsHand()

@@ -66,24 +66,38 @@ public class BoosterTests : GameTest
 		Assert.All(split.missed, c => Assert.True(c));
 	}
 
-	// Job 11: each button's booster takes a tap on a chip of its colour, crushes it, spends one of
-	// its companions and counts the use; then the board plays on.
+	// Job 11: each button's booster takes a tap on a chip of its colour, crushes its area, spends
+	// one of its companions and counts the use; then the board plays on.
 	[Theory]
-	[InlineData(1, 0, "otter")]
-	[InlineData(2, 1, "turtle")]
-	[InlineData(3, 2, "rabbit")]
-	[InlineData(4, 3, null)]
-	[InlineData(5, 4, "hamster")]
-	[InlineData(6, 5, null)]
-	public void BoosterButton_TapOnItsColour_CrushesSpendsOneAndCounts(int button, int id, string sito)
+	[InlineData(1, 0, "otter", "square")]
+	[InlineData(2, 1, "turtle", "row")]
+	[InlineData(3, 2, "rabbit", "column")]
+	[InlineData(4, 3, null, "chip")]
+	[InlineData(5, 4, "hamster", "colour")]
+	[InlineData(6, 5, null, "chip")]
+	public void BoosterButton_TapOnItsColour_CrushesSpendsOneAndCounts(int button, int id, string sito, string area)
 	{
 		Play();
-		Chip target = ChipAt(id < 4 ? (id + 2) % 4 : 3, 3);
-		target.id = id;
+		int x = id < 4 ? (id + 2) % 4 : 3;
+		Chip target = ChipAt(x, 3);
+		foreach (Chip c in id < 4 ? new[] { target } : new[] { target, ChipAt(0, 0), ChipAt(6, 5) })
+			c.id = id;
 		Press(button);
+		var split = Split(s =>
+		{
+			int dx = Mathf.Abs(s.x - x), dy = Mathf.Abs(s.y - 3);
+			switch (area)
+			{
+			case "square": return dx <= 1 && dy <= 1;
+			case "row": return dy == 0;
+			case "column": return dx == 0;
+			case "colour": return s.chip.id == id;
+			default: return dx == 0 && dy == 0;
+			}
+		});
 		Tap(target);
+		AssertCrush(split);
 		Settle();
-		Assert.False(target);
 		if (button == 6)
 			Assert.Equal("ColorBomb", ChipAt(3, 3).chipType);
 		Assert.Equal(1, Profile["salmon" + (button - 1)]);
@@ -95,30 +109,6 @@ public class BoosterTests : GameTest
 		Assert.True(Session.isPlaying);
 	}
 
-	[Fact]
-	public void BombBooster_CrushesTheSquareAroundTheChip()
-	{
-		Play();
-		ChipAt(3, 3).id = 0;
-		Press(1);
-		var split = Split(s => Mathf.Abs(s.x - 3) <= 1 && Mathf.Abs(s.y - 3) <= 1);
-		Tap(ChipAt(3, 3));
-		AssertCrush(split);
-	}
-
-	[Theory]
-	[InlineData(2, 1, true)]
-	[InlineData(3, 2, false)]
-	public void LineBooster_CrushesTheRowOrColumnOfTheChip(int button, int id, bool row)
-	{
-		Play();
-		ChipAt(3, 3).id = id;
-		Press(button);
-		var split = Split(s => row ? s.y == 3 : s.x == 3);
-		Tap(ChipAt(3, 3));
-		AssertCrush(split);
-	}
-
 	// A line bomb under the turtle's line sweeps a band three rows high.
 	[Fact]
 	public void LineBooster_OnALineBomb_CrushesABandOfThree()
@@ -128,18 +118,6 @@ public class BoosterTests : GameTest
 		Host.Step();
 		Press(2);
 		var split = Split(s => Mathf.Abs(s.y - 3) <= 1);
-		Tap(ChipAt(3, 3));
-		AssertCrush(split);
-	}
-
-	[Fact]
-	public void ColorBooster_CrushesEveryChipOfTheColour()
-	{
-		Play();
-		foreach (var (x, y) in new[] { (0, 0), (3, 3), (6, 5) })
-			ChipAt(x, y).id = 4;
-		Press(5);
-		var split = Split(s => s.chip.id == 4);
 		Tap(ChipAt(3, 3));
 		AssertCrush(split);
 	}

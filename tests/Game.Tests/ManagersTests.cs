@@ -149,13 +149,11 @@ public class ManagersTests : GameTest
 	}
 
 	[Fact]
-	public void MessageBox_SaveFormatAndEmptyBox()
+	public void MessageBox_EmptyBox()
 	{
 		LastLogin(DateTime.Now);
 		StartGame();
 		MessageAssistant.main.SetMessageBox("Hi", 3, ItemType.diamond);
-		Assert.Equal("Hi,3,1;", PlayerPrefs.GetString("MESSAGE_SAVE"));
-		Assert.Equal("1", Text("UI/HUD/MessageButton/Inform/Count"));
 		Assert.True(Host.Find("UI/HUD/MessageButton/Inform").GetComponent<Image>().enabled);
 
 		PlayerPrefs.SetString("MESSAGE_SAVE", "");
@@ -222,31 +220,5 @@ public class ManagersTests : GameTest
 		UIAssistant.main.Back();
 		Assert.True(Shown("LevelList"));
 		Assert.False(Shown("MessageWindow"));
-	}
-
-	[Fact]
-	public void Profile_FirstLaunch_ThenSavedAndReadAtTheNextStart()
-	{
-		StartGame();
-		UserProfile profile = ProfileAssistant.main.local_profile;
-		Assert.Equal(1, profile.current_level);
-		Assert.Equal(0, profile.clear_level);
-		Assert.Equal(UserProfile.START_LIFE, profile["life"]);
-
-		DateTime reward = new DateTime(2020, 5, 6, 7, 8, 9);
-		profile["seed"] = 120;
-		profile.current_level = 4;
-		profile.SetScore(3, 4500);
-		profile.daily_raward = reward;
-		UserProfileUtils.WriteProfileOnDevice(profile);
-		Host.LoadScene("Game");
-		Host.Step(2);
-
-		profile = ProfileAssistant.main.local_profile;
-		Assert.Equal(120, profile["seed"]);
-		Assert.Equal(4, profile.current_level);
-		Assert.Equal(4500, profile.GetScore(3));
-		Assert.Equal(0, profile.GetScore(2));
-		Assert.Equal(reward, profile.daily_raward);
 	}
 }

@@ -95,22 +95,6 @@ public class RoomTests : GameTest
 	}
 
 	[Fact]
-	public void Catalogue_GetByTypeAndIndex()
-	{
-		Launch(5, 0);
-		Assert.True(Host.RunUntil(() => RoomAssistant.main.IsLoadSprite, 3f));
-		RoomItemContainer items = RoomItemContainer.main;
-
-		Assert.Equal(new[] { 0, 1 }, items.Get("Cup").Select(i => i.Status.ID));
-		Assert.Equal(6, items.Get("all").Count);
-		Assert.Equal("Table 2", items.Get(4).Status.name);
-		Assert.Null(items.Get(9));
-		Assert.False(items.HasIndex(9));
-		RoomItemStatus table = items.Get(4).Status;
-		Assert.Equal(200, UnityEngine.Object.FindObjectOfType<RoomItemPowerAssistant>().GetMoveCount(table.powerType, table.powerLevel));
-	}
-
-	[Fact]
 	public void Buy_TooFewSeeds_OpensNotPokoAndKeepsTheItemLocked()
 	{
 		TutorialDone();

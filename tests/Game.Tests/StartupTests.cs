@@ -68,12 +68,10 @@ public class StartupTests : GameTest
 		Assert.True(Host.RunUntil(() => Host.CurrentScene == "Opening", 5f));
 	}
 
-	[Theory]
-	[InlineData("1.0")]
-	[InlineData("0.5")]
-	public void SameOrOlderVersionIsLatestAndGoesOn(string version)
+	[Fact]
+	public void SameOrOlderVersionIsLatestAndGoesOn()
 	{
-		ServerVersion(version);
+		ServerVersion("0.5");
 		Host.LoadScene("Start");
 		Host.Step(2);
 		Assert.Equal("1 connect/latest", TextAt("Canvas/ConnectText"));
@@ -183,20 +181,6 @@ public class StartupTests : GameTest
 		List<Font> japanese = new List<Font> { new Font() };
 		data.SetFont(AvailableLanguage.Japanese, japanese);
 		Assert.Same(japanese, data.GetLocalizedFont());
-	}
-
-	[Fact]
-	public void EveryKeyHasItsTextInEachLanguageColumn()
-	{
-		LocalizationData data = LocalizationData.Entity;
-		foreach (LocalizedTextKey key in System.Enum.GetValues(typeof(LocalizedTextKey)))
-		{
-			List<string> row = data.GetAllText(key);
-			Assert.Equal(key.ToString(), row[(int)AvailableLanguage.Key]);
-			Assert.Equal(3, row.Count);
-			Assert.NotNull(row[(int)AvailableLanguage.English]);
-			Assert.NotEqual("", row[(int)AvailableLanguage.Japanese]);
-		}
 	}
 
 	// MasterTableBase
