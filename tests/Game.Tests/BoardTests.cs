@@ -97,7 +97,7 @@ public class BoardTests : GameTest
 
 	// Job 10: running out of time loses and saves nothing.
 	[Fact]
-	public void Level_RunOutOfTime_LosesAndSavesNothing()
+	public void Level_RunOutOfTime_LosesAndSavesNoScore()
 	{
 		Play(9);
 		Assert.Equal(Limitation.Time, LevelProfile.main.limitation);
@@ -106,7 +106,7 @@ public class BoardTests : GameTest
 		Assert.True(Host.RunUntil(() => Shown("YouLose"), 3f));
 		Assert.Equal(0, Profile.clear_level);
 		UserProfile saved = UserProfileUtils.ReadProfileFromDevice();
-		Assert.True(saved == null || saved.GetScore(9) == 0);
+		Assert.Equal(0, saved.GetScore(9));
 	}
 
 	[Fact]
