@@ -20,14 +20,13 @@ public class RoomVoiceManager : MonoBehaviour
 				}
 
 				m_time = 0f;
-				// The frame delta is read once at Start and reused, so the timer counts frames
-				// times that delta, not real time.
 				m_deltaTime = Time.deltaTime;
 		}
 
 		// Update is called once per frame
 		void Update ()
 		{
+				m_deltaTime = Time.deltaTime;
 				m_time += m_deltaTime;
 
 				if (m_time > m_playVoiceTime) {

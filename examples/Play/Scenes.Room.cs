@@ -120,7 +120,7 @@ public static partial class Scenes
 		return money;
 	}
 
-	/// <summary>A frame of the item window: the item's image, its price while locked, the new mark and the check of the chosen one.</summary>
+	/// <summary>A frame of the item window: the item's image, its price while locked, its unlock level while out of reach, the new mark and the check of the chosen one.</summary>
 	static void ItemFramePrefab(GameObject confirm)
 	{
 		string path = "Prefabs/ItemFrame";
@@ -129,6 +129,9 @@ public static partial class Scenes
 		Btn(path, frame.OnClick).onClick.AddListener(() => Refresh(confirm));
 		Add<Image>(path + "/ItemImage");
 		Money(path + "/Money");
+		Money(path + "/Level");
+		Add<Text>(path + "/Level").enabled = false;
+		Add<Image>(path + "/Level/Icon").enabled = false;
 		Add<RoomNewIcon>(path + "/NewIcon");
 		Label(path + "/NewIcon", "New");
 		Add<Image>(path + "/CheckIcon").enabled = false;

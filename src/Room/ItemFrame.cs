@@ -39,6 +39,7 @@ namespace Room
 						// scene.
 						m_ShopMenu = GameObject.Find ("BuyErrorWindow").GetComponent<RoomWindow> ();
 						m_money = transform.Find ("Money").GetComponent<ItemFrameMoney> ();
+						m_level = transform.Find ("Level").GetComponent<ItemFrameMoney> ();
 						m_newIcon = transform.Find ("NewIcon").GetComponent<RoomNewIcon> ();
 						m_checkIcon = transform.Find ("CheckIcon").GetComponent<Image> ();
 				}
@@ -70,6 +71,7 @@ namespace Room
 								GetComponent<Image> ().enabled = false;
 								GetComponent<Button> ().enabled = false;
 								m_image.enabled = false;
+								m_checkIcon.enabled = false;
 								m_money.Hide ();
 								m_newIcon.Hide ();
 						}
@@ -94,9 +96,7 @@ namespace Room
 						m_newIcon.Init (m_item);
 
 						// Check Icon
-						if (m_item.Status.ID == RoomAssistant.main.CurrentID) {
-								m_checkIcon.enabled = true;
-						}
+						m_checkIcon.enabled = (m_item.Status.ID == RoomAssistant.main.CurrentID);
 
 						ShowBuyImage (status);
 				}
@@ -106,8 +106,6 @@ namespace Room
 						// Item image
 						if (_status.unlockLevel >= ProfileAssistant.main.local_profile.current_level) {
 								m_money.Hide ();
-								// m_level is never assigned in this class, so this line needs it
-								// set.
 								m_level.Show ();
 								m_level.SetText (_status.unlockLevel);
 								m_image.color = Color.black;

@@ -63,9 +63,8 @@ namespace Room
 						if (remainder <= 0) {
 								currendNum--;
 						} 
-						// With no items the last index is -1, so m_currentIndex becomes -1 and
-						// SetItem gets a negative start.
-						m_currentIndex = Mathf.Min (m_currentIndex, currendNum); 
+						// With no items the last index is -1, so the first page is kept.
+						m_currentIndex = Mathf.Max (Mathf.Min (m_currentIndex, currendNum), 0); 
 						Debug.Log (currendNum); 
 						SetItem (m_currentIndex * m_itemFrames.Count);
 				}

@@ -226,11 +226,11 @@ namespace Room
 		{
 			int currentLevel = ProfileAssistant.main.local_profile.current_level;
 
-			// For "all" the current item is not excluded, unlike the typed branch.
 			if( _type == "all" )
 			{
 				return
 					( from i in m_items
+						where i.Status.ID != RoomAssistant.main.CurrentID
 						where i.Status.unlockLevel < currentLevel
 						select i ).ToList();
 			}

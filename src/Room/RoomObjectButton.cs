@@ -14,16 +14,12 @@ namespace Room
 				public void Play ()
 				{
 						RoomAssistant.main.CurrentID = m_roomObject.id;
-						// The old type must be saved before CurrentType is replaced, or the
-						// comparison below would always match.
+						// The old type is saved before CurrentType is replaced.
 						RoomAssistant.main.PreviouseType = RoomAssistant.main.CurrentType;
 						RoomAssistant.main.CurrentType = m_roomObject.type;
 
-						if (RoomAssistant.main.CurrentType != RoomAssistant.main.PreviouseType) {
-								// On a change of item type, the selected item becomes the starting
-								// point for the new type.
-								RoomAssistant.main.PreviouseID = m_roomObject.id;
-						}
+						// The item placed in the slot is the one that Cancel restores.
+						RoomAssistant.main.PreviouseID = m_roomObject.id;
 
 						m_scrollItemWindow.Play (RoomAssistant.main.CurrentType);
 				}

@@ -77,6 +77,10 @@ public class RoomTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("RoomObjectCup"));
 		Assert.Equal("Cup2", Placed("Cup"));
 		Assert.False(RoomTutoriAssistant.main.GetIsFirstRoomTutorial());
+		// Reopened and cancelled, the window puts back the cup just bought.
+		Click("UI/Room/Buttons/CupButton");
+		Click(WINDOW + "Cancel");
+		Assert.Equal("Cup2", Placed("Cup"));
 
 		StartGame();
 		Assert.True(Host.RunUntil(() => RoomAssistant.main.IsLoadSprite, 3f));
@@ -131,4 +135,38 @@ public class RoomTests : GameTest
 		Assert.Equal(3, PlayerPrefs.GetInt("RoomObjectTable"));
 	}
 
+	// Pages of two item frames of a type, as ItemWindowController turns them.
+	static Transform[] Pages(string type, out ItemWindowController pages)
+	{
+		GameObject[] points = { new GameObject("Point0"), new GameObject("Point1") };
+		pages = new GameObject("Pages").AddComponent<ItemWindowController>();
+		Host.SetField(pages, "m_itemFrameCreatePoints", points.ToList());
+		Host.SetField(pages, "m_objectType", type);
+		Host.Step();
+		return points.Select(p => p.transform.GetChild(0)).ToArray();
+	}
+
+	static bool Checked(Transform frame) { return frame.Find("CheckIcon").GetComponent<Image>().enabled; }
+
+	[Fact]
+	public void ItemPages_CheckOnlyTheChosenItem_AndStayOnTheFirstPageOfAnEmptyType()
+	{
+		TutorialDone();
+		Launch(6, 500);
+		Enter();
+		ItemWindowController pages;
+		Transform[] frames = Pages("Cup", out pages);
+		// Cup 2 chosen; the pages hold Cup 1 and 2, then Cup 3 and an empty slot.
+		Click(frames[1].gameObject);
+		pages.Next();
+		pages.Back();
+		Assert.Equal(new[] { false, true }, frames.Select(Checked));
+		pages.Next();
+		Assert.Equal(new[] { false, false }, frames.Select(Checked));
+
+		// A type with no items keeps its first, empty page.
+		frames = Pages("Chair", out pages);
+		pages.Next();
+		Assert.False(frames[0].GetComponent<Button>().enabled);
+	}
 }
