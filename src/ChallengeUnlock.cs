@@ -40,6 +40,7 @@ public class ChallengeUnlock : MonoBehaviour {
     {
         int m_ClearLevel = ProfileAssistant.main.local_profile.clear_level;
         int m_Number = 0;
+        m_SitoNumberList.Clear();
         // m_SitoNumbers must be ascending thresholds, because the scan stops at the first one
         // above clear_level. E.g. {0,10,30} with clear_level 15 gives indices 0 and 1.
         for(int count = 0; count < m_SitoNumbers.Length; count++)

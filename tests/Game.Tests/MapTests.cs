@@ -204,6 +204,20 @@ public class MapTests : GameTest
 		Assert.True(Shown("LevelList"));
 	}
 
+	[Fact]
+	public void ChallengeClear_DrawsFromTheCompanionsOfTheClearLevelOfEachShow()
+	{
+		OpenMap(1, 0, 0);
+		for (int show = 0; show < 60; show++)
+		{
+			if (show == 30) ProfileAssistant.main.local_profile.clear_level = 50;
+			UIAssistant.main.ShowPage("LevelList");
+			UIAssistant.main.ShowPage("ChallengeClear");
+		}
+		// Thirty of companion 0 at clear level 0, then about one in six of the thirty from all six.
+		Assert.InRange(Saved["salmon0"], 30, 40);
+	}
+
 	[Theory]
 	[InlineData(10, false)]
 	[InlineData(11, true)]
