@@ -50,9 +50,9 @@ public class FortuneAssistant : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns true if no draw has ever been saved. Because &amp;&amp; binds tighter than ||, a
-    /// different weekday alone is enough. Example: last draw Monday the 10th, now Tuesday the 11th
-    /// gives true; a second draw on the 10th gives false.
+    /// Returns true if no draw has ever been saved, or if now is later than the last draw and on
+    /// another day or weekday. Example: last draw Monday the 10th, now Tuesday the 11th gives true;
+    /// a second draw on the 10th, or a clock set back to the 9th, gives false.
     /// </summary>
     private bool CheckFortuneDay() {
         if (!DateTimeAssistant.HasKeyDateTime(FORTUNE_KEY)) {
@@ -62,8 +62,8 @@ public class FortuneAssistant : MonoBehaviour {
         DateTime lastTime = DateTimeAssistant.LoadDateTime(FORTUNE_KEY);
 
         //現在時刻が記録された時刻を追い越してかつ（日付制）か（曜日性）で占う日を決定
-        if (DateTime.Now > lastTime && DateTime.Now.Day != lastTime.Day
-            || DateTime.Now.DayOfWeek != lastTime.DayOfWeek) {
+        if (DateTime.Now > lastTime && (DateTime.Now.Day != lastTime.Day
+            || DateTime.Now.DayOfWeek != lastTime.DayOfWeek)) {
             return true;
         }
         return false;

@@ -73,9 +73,9 @@ public class RewardBonusStageAssistant : MonoBehaviour
             return;
         }
         int m_rnd = ProfileAssistant.main.local_profile.unlock_stage - 1;
-        // The integer Random.Range excludes its maximum: unlock_stage 5 gives 0 to 3, and
-        // unlock_stage 1 gives Range(0, 0), which returns 0.
-        m_bonusStageNumber = Random.Range(0, m_rnd);
+        // m_rnd is the newest unlocked stage, and the integer Random.Range excludes its maximum:
+        // unlock_stage 5 gives 0 to 4, and unlock_stage 1 gives 0.
+        m_bonusStageNumber = Random.Range(0, m_rnd + 1);
     }
 
     //戻り値は朝、夕方、夜、の順に大きくなる

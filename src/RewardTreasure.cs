@@ -10,7 +10,8 @@ public class RewardTreasure : MonoBehaviour
 	private UnityAdManager m_UnityAd;
 
 	/// <summary>
-	/// Caches only the ad manager for the current language. GetReward relies on this lookup.
+	/// Caches only the ad manager for the current language; after a language change SetTreasure and
+	/// GetReward look up the other one.
 	/// </summary>
 	private void Awake()
 	{
@@ -61,6 +62,10 @@ public class RewardTreasure : MonoBehaviour
 	{
 		if (SingletonScriptableObject<LocalizationData>.Entity.CurrentLanguage == AvailableLanguage.Japanese)
 		{
+			if (m_Maio == null)
+			{
+				m_Maio = FindObjectOfType<MaioInitializer>().GetComponent<MaioInitializer>();
+			}
 			if (m_Maio.GetIsLoad())
 			{
 				m_Maio.ShowMaio();
@@ -72,6 +77,10 @@ public class RewardTreasure : MonoBehaviour
 		}
 		else
 		{
+			if (m_UnityAd == null)
+			{
+				m_UnityAd = FindObjectOfType<UnityAdManager>().GetComponent<UnityAdManager>();
+			}
 			m_UnityAd.ShowRewardedAd();
 		}
 	}
