@@ -73,6 +73,8 @@ namespace Room
 				{
 						int id = RoomAssistant.main.CurrentID;
 						string type = RoomAssistant.main.CurrentType;
+						// The saved item is the one that Cancel puts back.
+						RoomAssistant.main.PreviouseID = id;
 		
 						foreach (RoomObject roomObject in m_roomObjects) {
 								if (roomObject.MatchType (type)) {
