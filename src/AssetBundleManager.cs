@@ -27,6 +27,12 @@ public class AssetBundleManager : MonoBehaviour
 		{
 			yield return www;
 
+			// A failed download keeps the cached file.
+			if( !string.IsNullOrEmpty( www.error ) )
+			{
+				yield break;
+			}
+
 			// The old file is removed before writing; File.Delete does not throw when the file is
 			// absent.
 			File.Delete( path );
@@ -49,7 +55,7 @@ public class AssetBundleManager : MonoBehaviour
 		if( !m_spriteDic.ContainsKey( _assetName ) )
 		{
 			Debug.Log( "AssetBundleManager.cs : 指定したアセット名のSpriteはありませんでした。 : " + _assetName );
-			return new Sprite();
+			return Sprite.Create( new Texture2D( 1, 1 ), new Rect( 0f, 0f, 1f, 1f ), new Vector2( 0.5f, 0.5f ) );
 		}
 
 		Sprite sprite = m_spriteDic[ _assetName ];

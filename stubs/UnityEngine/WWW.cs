@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.WWW (sends nothing over the network: every request comes back empty).
+// Stand-in for the Unity engine: UnityEngine.WWW (sends nothing over the network: every request fails, with no bytes and an error).
 using System;
 
 namespace UnityEngine
@@ -14,6 +14,8 @@ namespace UnityEngine
 		}
 
 		public byte[] bytes { get { return new byte[0]; } }
+
+		public string error { get { return "no network"; } }
 
 		public void Dispose() { }
 	}
