@@ -1,6 +1,7 @@
 using UnityEngine;
 using NCMB;
 using System.Text;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class CheckBuildNumber : MonoBehaviour
@@ -27,7 +28,7 @@ public class CheckBuildNumber : MonoBehaviour
 
 		// float.Parse needs the app version to be a single number such as 1.2. A version like
 		// 1.2.3 throws.
-		m_BuildNumber = float.Parse(Application.version);
+		m_BuildNumber = float.Parse(Application.version, CultureInfo.InvariantCulture);
 		GetFile();
 	}
 
@@ -75,7 +76,7 @@ public class CheckBuildNumber : MonoBehaviour
 	/// </summary>
 	void CheckData(string _data)
 	{
-		float data_f = float.Parse(_data);
+		float data_f = float.Parse(_data, CultureInfo.InvariantCulture);
 
 		m_ConnectText.text = m_BuildNumber.ToString() + " connect" + data_f + " " + m_BuildNumber;
 

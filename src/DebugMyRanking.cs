@@ -5,13 +5,14 @@ using NCMB;
 
 /// <summary>
 /// Debug helper. On Right Shift it pages through RANKING by descending score, 10 records at a time,
-/// until the player's UUID is found, then logs the rank.
+/// until the player's UUID is found, the pages run out or a query fails, then logs the rank.
 /// </summary>
 public class DebugMyRanking : MonoBehaviour
 {
     int currentRank;
     bool IsFetching = false;
-    bool IsFetched = false;
+    // True while no lookup runs.
+    bool IsFetched = true;
     int m_Skip;
 
     // Start is called just before any of the
@@ -19,7 +20,7 @@ public class DebugMyRanking : MonoBehaviour
     void Start()
     {
         IsFetching = false;
-        IsFetched = false;
+        IsFetched = true;
         m_Skip = 0;
     }
 
@@ -31,17 +32,18 @@ public class DebugMyRanking : MonoBehaviour
 
     void GetMyRanking()
     {
-        if (Input.GetKeyDown(KeyCode.RightShift))
+        if (Input.GetKeyDown(KeyCode.RightShift) && IsFetched)
         {
             StartCoroutine(GetAllRanker());
         }
     }
 
-    public void fetchRank()
+    public void fetchRank(int _currentScore)
     {
         NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject>("RANKING");
 
-        // No condition is set on the query, so count covers every RANKING record.
+        // The rank is the count of higher scores plus one.
+        query.WhereGreaterThan("RANKINGSCORE", _currentScore);
         query.CountAsync((int count, NCMBException e) =>
         {
             if (e != null)
@@ -65,7 +67,7 @@ public class DebugMyRanking : MonoBehaviour
         List<int> intList = new List<int>();
 
         // Each pass requests one page and waits until the callback clears IsFetching. The loop
-        // ends once the UUID has been seen.
+        // ends once the UUID has been seen, a page comes back short or a query fails.
         while (!IsFetched)
         {
             RankGetter(intList);
@@ -84,11 +86,11 @@ public class DebugMyRanking : MonoBehaviour
         for (int i = 0; i < _list.Count; i++)
         {
             // The list holds a 0 for each record and a 1 for the player's. The index is
-            // zero-based, so third place logs 2.
+            // zero-based, so one is added: third place logs 3.
             if (_list[i] == 1)
             {
                 Debug.Log("私の名前は : " + UserAssistant.main.GetPlayerName());
-                Debug.Log("私のランクは : " + i);
+                Debug.Log("私のランクは : " + (i + 1));
             }
         }
     }
@@ -113,6 +115,8 @@ public class DebugMyRanking : MonoBehaviour
             if (e != null)
             {
                 //検索失敗
+                IsFetched = true;
+                IsFetching = false;
             }
             else
             {
@@ -136,6 +140,8 @@ public class DebugMyRanking : MonoBehaviour
                 if (!IsFetch)
                 {
                     m_Skip += 10;
+                    // A short page is the last one: the UUID is not in the ranking.
+                    IsFetched = objList.Count < 10;
                 }
                 IsFetching = false;
             }

@@ -219,8 +219,8 @@ public class EventBoard : MonoBehaviour
     public void SetTopRanker()
     {
         int rankingOrder = 0;
-        // Reads topRankers[0] before the count check, so an empty top list throws here.
-        int beforeRank = RankingAssistant.main.topRankers[0].score;
+        // An empty top list shows None in every row.
+        int beforeRank = RankingAssistant.main.topRankers.Count > 0 ? RankingAssistant.main.topRankers[0].score : 0;
         ResetRank();
         for (int _rankNumber = 0; _rankNumber < scoreText.Length; _rankNumber++)
         {

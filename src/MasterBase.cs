@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Collections.Generic;
 using UnityEngine;
@@ -84,7 +85,7 @@ public class MasterBase
         }
         else if (property.PropertyType == typeof(double))
         {
-            property.SetValue(this, double.Parse(value), null);
+            property.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), null);
         }
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using NCMB;
@@ -106,10 +107,10 @@ public class RankingAssistant : MonoBehaviour
                 float version;
                 // The file holds the lowest game version that may join the event, parsed as a
                 // float.
-                version = float.Parse(System.Text.Encoding.UTF8.GetString(file.FileData));
+                version = float.Parse(System.Text.Encoding.UTF8.GetString(file.FileData), CultureInfo.InvariantCulture);
 
                 //イベントを開けるバージョン番号かの確認
-                if (version <= float.Parse(Application.version)){
+                if (version <= float.Parse(Application.version, CultureInfo.InvariantCulture)){
                     m_IsEventVersionFlag = true;
                 }else {
                     m_IsEventVersionFlag = false;
@@ -367,10 +368,9 @@ public class RankingAssistant : MonoBehaviour
 					string playerUUID = Convert.ToString(rankData["UUID"]);
 					
 
-					// Dense rank within this page: 900, 800, 800, 700 give 1, 2, 2, 3. tempScore
-					// starts at 0, so a leading score of 0 keeps rank 0, and numbering restarts on
-					// each page.
-					if(tempScore != score)
+					// Dense rank within this page: 900, 800, 800, 700 give 1, 2, 2, 3. The first row
+					// is rank 1 whatever its score, and numbering restarts on each page.
+					if(tempScore != score || displayrank == 0)
 					{
 						tempScore = score;
 						displayrank ++;

@@ -139,7 +139,7 @@ public class RankingBoard : MonoBehaviour
         SetNeiRanker();
         m_SwitchRankingName.text = "上位ランキングへ";
         m_SwitchRankingName.color = new Color(1.0f, 1.0f, 0.5f);
-        m_SwitchRankingName.text = SingletonScriptableObject<LocalizationData>.Entity.GetLocalizedText(LocalizedTextKey.RK_RankingLevelRank);
+        m_SwitchRankingTitle.text = SingletonScriptableObject<LocalizationData>.Entity.GetLocalizedText(LocalizedTextKey.RK_RankingLevelRank);
     }
     private void RankView()
     {
@@ -165,14 +165,13 @@ public class RankingBoard : MonoBehaviour
 
     /// <summary>
     /// Equal scores share a rank, and the rank rises by one for each new score. Example: scores 50,
-    /// 50, 40 show ranks 1, 1, 2. topRankers must not be empty, because index 0 is read before any
-    /// count check.
+    /// 50, 40 show ranks 1, 1, 2. An empty topRankers shows the "none" text in every row.
     /// </summary>
     public void SetTopRanker()
     {
         // rank starts at 0 and beforeRank equals the first score, so the first row shows rank 1.
         int rank = 0;
-        int beforeRank = RankingAssistant.main.topRankers[0].score;
+        int beforeRank = RankingAssistant.main.topRankers.Count > 0 ? RankingAssistant.main.topRankers[0].score : 0;
 
 
         ResetRank();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using NCMB;
@@ -71,6 +72,8 @@ public class RankingTests : GameTest
 		Click("UI/Name/Input");
 		Click("UI/Name/OK");
 		Assert.True(Shown("Ranking"));
+		Assert.Equal("レベルランキング", Text("UI/Ranking/Title"));
+		Assert.Equal("上位ランキングへ", Text("UI/Ranking/Top/Text"));
 		Assert.Equal(55, Stored("RANKING"));
 		Assert.Equal("第8位 [55]", Text("UI/Ranking/Row3/Score"));
 		Assert.Equal("Mike", Text("UI/Ranking/Row3/Name"));
@@ -110,6 +113,25 @@ public class RankingTests : GameTest
 			Assert.Equal(file == "Open" ? "25p" : "0p", Text("UI/EBoard/Player/Point"));
 		}
 		Assert.Equal(file == "End", PlayerPrefs.HasKey("Event01Get"));
+	}
+
+	[Fact]
+	public void Event_OpensOnACommaDecimalLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try
+		{
+			EventFile("Open");
+			PlayerPrefs.SetString("PLAYER_NAME", "Mike");
+			Open();
+			Click("UI/LevelList/Event/Button");
+			Assert.True(Shown("EBoard"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
@@ -163,6 +185,15 @@ public class RankingTests : GameTest
 	}
 
 	[Fact]
+	public void Ranking_FirstRowIsRankOneAtScoreZero()
+	{
+		PlayerPrefs.SetString("PLAYER_NAME", "Mike");
+		Open();
+		Click("UI/LevelList/RankingButton");
+		Assert.Equal("第1位 [0]", Text("UI/Ranking/Row0/Score"));
+	}
+
+	[Fact]
 	public void Uuid_IsMadeOnceAndKept()
 	{
 		Open();
@@ -196,9 +227,18 @@ public class RankingTests : GameTest
 		Assert.Equal(new Color(0.7411765f, 1f, 0.9843137f), chip.GetComponent<SpriteRenderer>().color);
 
 		Host.Key(KeyCode.RightShift);
-		Assert.Contains("私のランクは : 1", string.Join("\n", Host.Logs));
+		Assert.Contains("私のランクは : 2", string.Join("\n", Host.Logs));
 		Click("UI/Debug/Close");
 		Assert.Null(Host.Find("UI/Debug"));
+
+		// Not in the ranking, then the backend gone: the lookup ends and logs the count read.
+		Host.Logs.Clear();
+		UserAssistant.main.SetUUID("nobody");
+		Host.Key(KeyCode.RightShift);
+		Assert.Contains("2人", string.Join("\n", Host.Logs));
+		Directory.Delete(backendPath, true);
+		Host.Key(KeyCode.RightShift);
+		Assert.Contains("0人", string.Join("\n", Host.Logs));
 	}
 
 	[Fact]

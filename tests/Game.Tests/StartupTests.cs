@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using AutoLocalization;
 using UnityEngine;
@@ -203,5 +204,26 @@ public class StartupTests : GameTest
 		Assert.Equal(0.5, table.All[0].Rate);
 		Assert.Equal("Pear", table.All[1].Name);
 		Assert.Equal(12, table.All[1].Count);
+	}
+
+	[Fact]
+	public void CommaDecimalLocaleReadsTablesAndVersionsAsWritten()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try
+		{
+			MasterTableBase<Row> table = new MasterTableBase<Row>();
+			table.Load(new TextAsset("Name,Count,Rate\nApple,3,0.5"));
+			Assert.Equal(0.5, table.All[0].Rate);
+			ServerVersion("0.5");
+			Host.LoadScene("Start");
+			Host.Step(2);
+			Assert.Equal(1, Object.FindObjectOfType<CheckBuildNumber>().GetFlag());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }
