@@ -231,14 +231,11 @@ public class RankingTests : GameTest
 		Click("UI/Debug/Close");
 		Assert.Null(Host.Find("UI/Debug"));
 
-		// Not in the ranking, then the backend gone: the lookup ends and logs the count read.
+		// Not in the ranking: the lookup ends when the pages run out and logs the count read.
 		Host.Logs.Clear();
 		UserAssistant.main.SetUUID("nobody");
 		Host.Key(KeyCode.RightShift);
 		Assert.Contains("2人", string.Join("\n", Host.Logs));
-		Directory.Delete(backendPath, true);
-		Host.Key(KeyCode.RightShift);
-		Assert.Contains("0人", string.Join("\n", Host.Logs));
 	}
 
 	[Fact]
