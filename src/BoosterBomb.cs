@@ -75,9 +75,9 @@ public class BoosterBomb : IBoosterLogic {
 					FieldAssistant.main.JellyCrush (target.coord);
 					// A bomb chip grows the effect: SimpleBomb gives a diamond, line bombs give
 					// bands, and any other chip gives only its neighbours.
-					if(target.chip.chipType == "SimpleBomb") {
+					if(target.chip && target.chip.chipType == "SimpleBomb") {
 						SquareImpact (target);
-					} else if (target.chip.chipType == "HLineBomb" || target.chip.chipType == "VLineBomb") {
+					} else if (target.chip && (target.chip.chipType == "HLineBomb" || target.chip.chipType == "VLineBomb")) {
 						LineImpact (target);
 					} else {
 						SquareCrush (target);
@@ -101,7 +101,7 @@ public class BoosterBomb : IBoosterLogic {
 
 	void SquareCrush(Slot target) {
 		foreach(Side side in Utils.allSides) {
-			NeighborMustDie (target.chip.slot.coord + Utils.SideOffset(side), target.chip);
+			NeighborMustDie (target.coord + Utils.SideOffset(side), target.chip);
 		}
 	}
 

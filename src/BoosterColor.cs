@@ -102,7 +102,7 @@ public class BoosterColor : IBoosterLogic
                                 continue;
                             }
                             Slot s = Slot.GetSlot(key);
-                            if (s && s.chip && s.chip.id == target.chip.id)
+                            if (s && s.chip && target.chip && s.chip.id == target.chip.id)
                             {
                                 FieldAssistant.main.AddPowerup(s.coord, target.chip.chipType);
                             }
@@ -117,7 +117,7 @@ public class BoosterColor : IBoosterLogic
                                 continue;
                             }
                             Slot s = Slot.GetSlot(key);
-                            if (s && s.chip && s.chip.id == target.chip.id)
+                            if (s && s.chip && s.chip.id == pickNumber)
                             {
                                 deathSlots.Add(s.chip);
                             }

@@ -89,12 +89,12 @@ public class BoosterHLine : IBoosterLogic
                     FieldAssistant.main.JellyCrush(target.coord);
                     if (target.chip) target.chip.ActiveSkillDead(SitoAnimationAssistant.main.GetSitoAnimList((int)SkillAnimationName.Hline));
                     // 縦横直線ならいきつさせる
-                    if (target.chip.chipType == "HLineBomb")
+                    if (target.chip && target.chip.chipType == "HLineBomb")
                     {
                         // A horizontal line bomb runs the fixed-length three-line sweep.
                         yield return StartCoroutine(HLineImpact(target));
                     }
-                    else if (target.chip.chipType == "VLineBomb")
+                    else if (target.chip && target.chip.chipType == "VLineBomb")
                     {
                         // A vertical line bomb clears both the row and the column.
                         yield return StartCoroutine(CrossCrush(target));

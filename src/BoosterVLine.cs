@@ -100,9 +100,9 @@ public class BoosterVLine : IBoosterLogic
 
                     // VLineBomb gets the three-wide column sweep, HLineBomb gets the four-way
                     // cross, and any other chip gets a single column.
-                    if (target.chip.chipType == "VLineBomb")
+                    if (target.chip && target.chip.chipType == "VLineBomb")
                         yield return StartCoroutine(VLineImpact(target));
-                    else if (target.chip.chipType == "HLineBomb")
+                    else if (target.chip && target.chip.chipType == "HLineBomb")
                         yield return StartCoroutine(CrossCrush(target));
                     else yield return StartCoroutine(VLineCrush(target));
 
