@@ -238,6 +238,9 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
         // message.
         yield return new WaitForSeconds(0.5f);
         yield return StartCoroutine(m_Tm.SeatFadeIn());
+        SetBoxCollider2D("/Slots/Slot_2x4", false);
+        SetBoxCollider2D("/Slots/Slot_1x3", false);
+        SetBoxCollider2D("/Slots/Slot_3x3", false);
         // Cleared so this wait needs a fresh NextAction after the fade-in.
         m_IsNext = false;
         while (!m_IsNext) yield return null;

@@ -252,6 +252,9 @@ public class TutorialStage19 : MonoBehaviour, TutorialEvent
         yield return StartCoroutine(m_Tm.SeatFadeOut());
         yield return new WaitForSeconds(0.5f);
         yield return StartCoroutine(m_Tm.SeatFadeIn());
+        SetBoxCollider2D("/Slots/Slot_3x2", false);
+        SetBoxCollider2D("/Slots/Slot_4x3", false);
+        SetBoxCollider2D("/Slots/Slot_5x2", false);
 
         // Requires a SugarChip in the scene. Only its first child named Chip is highlighted.
         GameObject suger = FindObjectOfType<SugarChip>().gameObject;

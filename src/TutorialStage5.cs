@@ -282,6 +282,9 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 		yield return new WaitForSeconds(0.5f);
 
 		yield return StartCoroutine( m_Tm.SeatFadeIn() );
+		SetBoxCollider2D("/Slots/Slot_4x4",false);
+		SetBoxCollider2D("/Slots/Slot_3x3",false);
+		SetBoxCollider2D("/Slots/Slot_2x4",false);
 
 		// Any NextAction call made during the fades is thrown away here, so the last wait needs a
 		// fresh call.

@@ -182,4 +182,24 @@ public class TutorialTests : GameTest
 		Assert.True(Host.RunUntil(() => !Session.isPlaying, 20f));
 		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial" + level));
 	}
+
+	// Another move from an opened slot: the lifted chip that the move leaves in its slot goes back
+	// under the mask, stops flashing and loses its wave.
+	[Theory]
+	[InlineData(5, 2, 4, 2, 5, 4, 4)]
+	[InlineData(13, 1, 3, 1, 4, 3, 3)]
+	[InlineData(19, 4, 3, 4, 4, 5, 2)]
+	public void Stage_AfterTheMove_PutsItsChipsBack(int level, int x, int y, int toX, int toY, int keptX, int keptY)
+	{
+		Play(level);
+		Assert.True(Host.RunUntil(() => Session.m_TutorialAction != null && Session.CanIWait(), 30f));
+		Chip kept = At(keptX, keptY).chip;
+		Drag(At(x, y), At(toX, toY));
+		Assert.True(Host.RunUntil(() => Session.m_TutorialAction == null, 10f));
+		RunStage();
+		Assert.True(kept);
+		Assert.Equal("Chips", kept.GetComponent<SpriteRenderer>().sortingLayerName);
+		Assert.Equal(1f, kept.GetComponent<SpriteRenderer>().color.a);
+		Assert.Null(kept.transform.Find("TutorialWave"));
+	}
 }
