@@ -19,6 +19,11 @@ public class ItemCounter : MonoBehaviour
         ItemCounter.refresh += this.Refresh;
     }
 
+    void OnDestroy()
+    {
+        ItemCounter.refresh -= this.Refresh;
+    }
+
 	void OnEnable()
 	{
         this.Refresh();

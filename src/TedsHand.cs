@@ -24,8 +24,8 @@ public class TedsHand : MonoBehaviour
             if(mix.pair.a != chipA.chipType)
             {
                 Debug.Log("!!!!!!!!!!!!!");
-                chipA = Slot.all[move.from].chip;
-                chipB = Slot.all[move.to].chip;
+                chipA = Slot.all[move.to].chip;
+                chipB = Slot.all[move.from].chip;
             }                     
         }
 

@@ -261,7 +261,7 @@ public class TutorialStage2 : MonoBehaviour, TutorialEvent{
             yield return null;
         }
         m_IsNext = false;
-        ChangeSortingOrder("/Slots/Slot_1x1", "Chips", 2);
+        ChangeSortingOrder("/Slots/Slot_1x1", "Chips", 3);
         DestroyTutorialWave();
         m_Text.text = AutoLocalization.SingletonScriptableObject<AutoLocalization.LocalizationData>.Entity.GetLocalizedText(AutoLocalization.LocalizedTextKey.PZ_TutorialLevel2_Mes6);
         while(!m_IsNext){
