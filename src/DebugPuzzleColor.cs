@@ -50,15 +50,15 @@ public class DebugPuzzleColor : MonoBehaviour
         // that already exist.
         m_Sr = this.GetComponent<SpriteRenderer>();
 
-        // m_IsAnimColor picks from pastelColor and m_IsPastelColor picks from animColor. When both
+        // m_IsAnimColor picks from animColor and m_IsPastelColor picks from pastelColor. When both
         // are set, the second assignment wins.
         if(ProfileAssistant.main.m_IsAnimColor)
         {
-            m_Sr.color = pastelColor[m_CharaNumber];
+            m_Sr.color = animColor[m_CharaNumber];
         }
         if (ProfileAssistant.main.m_IsPastelColor)
         {
-            m_Sr.color = animColor[m_CharaNumber];
+            m_Sr.color = pastelColor[m_CharaNumber];
         }
     }
 }

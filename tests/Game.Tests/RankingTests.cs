@@ -224,7 +224,7 @@ public class RankingTests : GameTest
 		chip.AddComponent<SpriteRenderer>();
 		Host.SetField(chip.AddComponent<DebugPuzzleColor>(), "m_CharaNumber", 2);
 		Host.Step();
-		Assert.Equal(new Color(0.7411765f, 1f, 0.9843137f), chip.GetComponent<SpriteRenderer>().color);
+		Assert.Equal(new Color(0.38039216f, 0.60784316f, 0.7176471f), chip.GetComponent<SpriteRenderer>().color);
 
 		Host.Key(KeyCode.RightShift);
 		Assert.Contains("私のランクは : 2", string.Join("\n", Host.Logs));
@@ -246,7 +246,7 @@ public class RankingTests : GameTest
 		Level.LoadLevel(1);
 		Host.Run(1f);
 		Chip chip = Slot.all.Values.Select(s => s.chip).First(c => c && c.id == 2);
-		Assert.Equal(new Color(0.7411765f, 1f, 0.9843137f), chip.GetComponent<SpriteRenderer>().color);
+		Assert.Equal(new Color(0.38039216f, 0.60784316f, 0.7176471f), chip.GetComponent<SpriteRenderer>().color);
 	}
 
 	// SNS share
