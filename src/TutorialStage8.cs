@@ -60,8 +60,8 @@ public class TutorialStage8 : MonoBehaviour, TutorialEvent {
                         child.GetComponent<SpriteRenderer>().sortingLayerName = _layer;
                         child.GetComponent<SpriteRenderer>().sortingOrder = _order;
                         GameObject lWave = ContentAssistant.main.GetItem("TutorialWave");
-                        lWave.transform.position = obj.transform.position;
-                        lWave.transform.SetParent(obj.transform);
+                        lWave.transform.position = child.transform.position;
+                        lWave.transform.SetParent(child.transform);
                     }
                 }
                 break;
