@@ -208,7 +208,6 @@ public class MapTests : GameTest
 	public void ChallengeClear_DrawsFromTheCompanionsOfTheClearLevelOfEachShow()
 	{
 		OpenMap(1, 0, 0);
-		UnityEngine.Random.InitState(1);
 		for (int show = 0; show < 60; show++)
 		{
 			if (show == 30) ProfileAssistant.main.local_profile.clear_level = 50;
