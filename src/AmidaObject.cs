@@ -136,19 +136,19 @@ public class AmidaObject : MonoBehaviour
 
     private void ShuffleGool()
     {
-        List<int> gooll = new List<int>();
+        List<int> goolNumbers = new List<int>();
         // Six indices drawn without replacement, so every goal gets a different sprite. The goal
         // parent must have at most six children, or the list runs empty and indexing throws.
         for(int i = 0;i < 6;i++)
         {
-            gooll.Add(i);
+            goolNumbers.Add(i);
         }
 
         foreach (AmidaGool a in m_AmidaGoolObjects)
         {
-            int random = UnityEngine.Random.Range(0, gooll.Count);
-            a.SetSprite(gooll[random]);
-            gooll.RemoveAt(random);
+            int random = UnityEngine.Random.Range(0, goolNumbers.Count);
+            a.SetSprite(goolNumbers[random]);
+            goolNumbers.RemoveAt(random);
         }
     }
 

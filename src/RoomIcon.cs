@@ -66,12 +66,12 @@ public class RoomIcon : MonoBehaviour
 		// if new item exists return true
 		bool AnimationDetect ()
 		{
-				RoomItemContainer m_container = RoomItemContainer.main;
+				RoomItemContainer container = RoomItemContainer.main;
 				// Counts items not yet seen; any such item makes the icon animate and shows the
 				// new text.
-				int m_count = m_container.Get ("all").Where ((RoomItem item) => item.Status.isChecked == 0).ToArray ().Length;
+				int count = container.Get ("all").Where ((RoomItem item) => item.Status.isChecked == 0).ToArray ().Length;
 
-				return m_count > 0;
+				return count > 0;
 		}
 
 		public void Animation ()

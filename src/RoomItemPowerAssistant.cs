@@ -22,7 +22,6 @@ public class RoomItemPowerAssistant : MonoBehaviour {
 
 	//PowerTypeを渡すとPowerLevelに合わせた値を返す
 	public int GetMoveCount(PowerType _type, PowerLevel _level) {
-		int value = m_value[(int)_type][(int)_level];
-		return value;
+		return m_value[(int)_type][(int)_level];
 	}
 }

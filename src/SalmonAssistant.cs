@@ -56,7 +56,7 @@ public class SalmonAssistant : MonoBehaviour
 
     public void Lottery()
     {
-        int i = 0, k = 0, num = 0;
+        int i = 0, k = 0, poolSize = 0;
         // Checked before the price so that a player with nothing unlocked is never charged.
         if (!JudgePlayerLevel(0)) return;
         if (ProfileAssistant.main.local_profile["seed"] < SALMON_PRICE){
@@ -71,20 +71,20 @@ public class SalmonAssistant : MonoBehaviour
         m_SalmonAnim.SalmonOpen();
         AudioAssistant.Shot("SalmonFanfare");
         // Finds the pool size, which is the bound of the last unlocked index. With {40, 70, 90}
-        // and only 0–1 unlocked, num goes 40, then 70 + 40 − 40 = 70.
+        // and only 0–1 unlocked, poolSize goes 40, then 70 + 40 − 40 = 70.
         foreach (int salmonPerc in SalmonPercent)
         {
             if (!JudgePlayerLevel(i)){
                 break;
             }
-            num = salmonPerc + num - k;
+            poolSize = salmonPerc + poolSize - k;
             k = salmonPerc;
             i++;
         }
-        // The upper bound is exclusive, so num2 lies in 0..num−1 and never reaches a locked
+        // The upper bound is exclusive, so roll lies in 0..poolSize−1 and never reaches a locked
         // index's range.
-        int num2 = UnityEngine.Random.Range(0, num);
-        StartCoroutine(SalmonSito(SalmonSitoNumber(num2)));
+        int roll = UnityEngine.Random.Range(0, poolSize);
+        StartCoroutine(SalmonSito(SalmonSitoNumber(roll)));
     }
 
     bool JudgePlayerLevel(int _number)
@@ -98,18 +98,18 @@ public class SalmonAssistant : MonoBehaviour
     /// <summary>
     /// Maps a roll onto the cumulative bounds. A roll that matches no range falls back to index 0.
     /// </summary>
-    int SalmonSitoNumber(int _num)
+    int SalmonSitoNumber(int _roll)
     {
         int result = 0;
-        int num = 0;
+        int lowerBound = 0;
         for (int i = 0; i < SalmonPercent.Length; i++)
         {
-            if (_num >= num && _num < SalmonPercent[i]){
+            if (_roll >= lowerBound && _roll < SalmonPercent[i]){
                 result = i;
                 Debug.Log((Sito)Enum.ToObject(typeof(Sito), result));
                 break;
             }
-            num = SalmonPercent[i];
+            lowerBound = SalmonPercent[i];
         }
         return result;
     }
@@ -210,8 +210,7 @@ public class SalmonAssistant : MonoBehaviour
         yield return new WaitForSeconds(1.25f);
         // "salmon0".."salmon4" are the owned counts. BoosterBomb spends "salmon0" and decrements
         // it after its skill fires.
-        string text = "salmon" + _num;
-        ProfileAssistant.main.local_profile[text]++;
+        ProfileAssistant.main.local_profile["salmon" + _num]++;
         // Saved straight away, so the prize persists even if the session ends before the panel is
         // closed.
         UserProfileUtils.WriteProfileOnDevice(ProfileAssistant.main.local_profile);

@@ -4,7 +4,7 @@ using AutoLocalization;
 
 public class SalmonAtCounter : MonoBehaviour
 {
-	private const int SALMON_PRIME = 1000;
+	private const int SALMON_PRICE = 1000;
 
 	private Text m_CounterText;
 
@@ -37,12 +37,12 @@ public class SalmonAtCounter : MonoBehaviour
 	/// </summary>
 	private int GetSalmonCounter()
 	{
-		return Mathf.FloorToInt(ProfileAssistant.main.local_profile["seed"] / SALMON_PRIME);
+		return Mathf.FloorToInt(ProfileAssistant.main.local_profile["seed"] / SALMON_PRICE);
 	}
 
 	private bool CheckCounterActive()
 	{
-		if (ProfileAssistant.main.local_profile["seed"] >= SALMON_PRIME)
+		if (ProfileAssistant.main.local_profile["seed"] >= SALMON_PRICE)
 		{
 			return true;
 		}

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SalmonCounter : MonoBehaviour
 {
-	private const int SALMON_PRIME = 1000;
+	private const int SALMON_PRICE = 1000;
 
 	[SerializeField] private Image m_CounterBackImage;
 	[SerializeField] private Text m_CounterText;
@@ -40,12 +40,12 @@ public class SalmonCounter : MonoBehaviour
 	/// </summary>
 	private int GetSalmonCounter()
 	{
-		return Mathf.FloorToInt(ProfileAssistant.main.local_profile["seed"] / SALMON_PRIME);
+		return Mathf.FloorToInt(ProfileAssistant.main.local_profile["seed"] / SALMON_PRICE);
 	}
 
 	private bool CheckCounterActive()
 	{
-		if(ProfileAssistant.main.local_profile["seed"] >= SALMON_PRIME)
+		if(ProfileAssistant.main.local_profile["seed"] >= SALMON_PRICE)
 		{
 			return true;
 		}

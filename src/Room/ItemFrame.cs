@@ -124,9 +124,7 @@ namespace Room
 						// Marks the item as seen, which clears its new badge and can stop the room
 						// icon animation.
 						m_item.Checked ();
-						RoomItemStatus itemStatus = m_item.Status;
-						int id = itemStatus.ID;
-						RoomAssistant.main.CurrentID = id;
+						RoomAssistant.main.CurrentID = m_item.Status.ID;
 
 						// This only copies CurrentType into PreviouseType, so after a click they
 						// are always equal.

@@ -30,7 +30,7 @@ namespace Room
 				public GameObject Add ()
 				{
 
-						GameObject itemFrame = Instantiate (m_itemFrame.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+						GameObject itemFrame = Instantiate (m_itemFrame.gameObject, Vector3.zero, Quaternion.identity);
 						m_itemFrames.Add (itemFrame.GetComponent<ItemFrame> ());
 
 						return itemFrame;

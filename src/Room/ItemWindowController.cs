@@ -59,13 +59,13 @@ namespace Room
 						// Last page index: 10 items in 4 frames gives 2 pages of 4 and a rest of
 						// 2, so index 2; 8 items gives index 1.
 						int remainder = (int)(itemCount % frameCount); 
-						int currendNum = (int)(itemCount / frameCount); 
+						int lastPage = (int)(itemCount / frameCount); 
 						if (remainder <= 0) {
-								currendNum--;
+								lastPage--;
 						} 
 						// With no items the last index is -1, so the first page is kept.
-						m_currentIndex = Mathf.Max (Mathf.Min (m_currentIndex, currendNum), 0); 
-						Debug.Log (currendNum); 
+						m_currentIndex = Mathf.Max (Mathf.Min (m_currentIndex, lastPage), 0); 
+						Debug.Log (lastPage); 
 						SetItem (m_currentIndex * m_itemFrames.Count);
 				}
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The fortune draw (job 15), the rewards (job 16), the companions (job 17) and their rules.
+/// The fortune draw, the rewards, the companions and their rules.
 /// </summary>
 public class RewardsTests : GameTest
 {
@@ -41,7 +41,6 @@ public class RewardsTests : GameTest
 		Host.Step();
 	}
 
-	// Job 15
 	[Fact]
 	public void Fortune_DrawnOnce_ShowsTheRowOfTheGoalAndTheColumnOfThePick()
 	{
@@ -105,7 +104,6 @@ public class RewardsTests : GameTest
 		Assert.False(FortuneAssistant.main.m_FortuneButton.enabled);
 	}
 
-	// Job 16
 	[Fact]
 	public void Roulette_SpunWithCrownsThenAnAd_GivesThePrizeItLandsOn()
 	{
@@ -218,7 +216,6 @@ public class RewardsTests : GameTest
 		Assert.Equal(-5, RewardBonusStageAssistant.main.GetBonusStageNumber());
 	}
 
-	// Job 17
 	[Fact]
 	public void Salmon_LotterySpendsSeedsAndAddsAnUnlockedCompanion()
 	{

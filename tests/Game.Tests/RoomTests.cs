@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 18: the room's catalogue, buying, placing and its tutorial.
+/// The room's catalogue, buying, placing and its tutorial.
 /// </summary>
 public class RoomTests : GameTest
 {
