@@ -38,15 +38,15 @@ public class ChallengeUnlock : MonoBehaviour {
     /// <returns>リストの番号</returns>
     private int RandomRange()
     {
-        int m_ClearLevel = ProfileAssistant.main.local_profile.clear_level;
-        int m_Number = 0;
+        int clearLevel = ProfileAssistant.main.local_profile.clear_level;
+        int sitoIndex = 0;
         m_SitoNumberList.Clear();
         // m_SitoNumbers must be ascending thresholds, because the scan stops at the first one
         // above clear_level. E.g. {0,10,30} with clear_level 15 gives indices 0 and 1.
         for(int count = 0; count < m_SitoNumbers.Length; count++)
         {
             //クリア数がリストの中の数を超えていれば
-            if(m_ClearLevel >= m_SitoNumbers[count])
+            if(clearLevel >= m_SitoNumbers[count])
             {
                 m_SitoNumberList.Add(count); //配列のIndex番号を配列に格納
                 Debug.Log(count + "を追加します");
@@ -63,9 +63,9 @@ public class ChallengeUnlock : MonoBehaviour {
         }
         // If clear_level is below the first threshold, the list is empty and the index on the next
         // line throws.
-        int m_countRange = Random.Range(0, m_SitoNumberList.Count);
-        m_Number = m_SitoNumberList[m_countRange];
-        Debug.Log("選出された数字は " + m_Number + "です");
-        return m_Number;
+        int listIndex = Random.Range(0, m_SitoNumberList.Count);
+        sitoIndex = m_SitoNumberList[listIndex];
+        Debug.Log("選出された数字は " + sitoIndex + "です");
+        return sitoIndex;
     }
 }

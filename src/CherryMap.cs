@@ -76,10 +76,10 @@ public class CherryMap : MonoBehaviour
         {
             // The upper bound of an int Random.Range is exclusive. With m_currentLevel 5, the
             // level loaded is one of 1 to 4.
-            var cal = Random.Range(1, m_currentLevel);
+            var randomLevel = Random.Range(1, m_currentLevel);
             SessionAssistant.main.challengeLevel = m_currentLevel;
             SessionAssistant.main.isChallenge = true;
-            Level.LoadLevel(cal);
+            Level.LoadLevel(randomLevel);
             LevelCherryAssistant.main.currentLevel = m_cherryLevel;
         }
         else
@@ -91,10 +91,8 @@ public class CherryMap : MonoBehaviour
 
     private bool IsPlay()
     {
-        bool ret = false;
         // Playable only when the node's level is below the player's current level and the timer is
         // over.
-        ret = m_currentLevel < ProfileAssistant.main.local_profile.current_level && m_cherryTimer.IsTimeOver();
-        return ret;
+        return m_currentLevel < ProfileAssistant.main.local_profile.current_level && m_cherryTimer.IsTimeOver();
     }
 }

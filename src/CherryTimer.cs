@@ -165,8 +165,7 @@ public class CherryTimer : MonoBehaviour {
 		string h = string.Format("{0:00}", GetHour());
 		string m = string.Format("{0:00}", GetMinute());
 		string s = string.Format("{0:00}", GetSecond());
-		string str = h + ":" + m + ":" + s;
-		return str;
+		return h + ":" + m + ":" + s;
 	}
 
 	//タイマーから時分秒に計算して返すメソッド

@@ -18,9 +18,9 @@ public class DateTimeAssistant : MonoBehaviour {
 		}
 
 		System.DateTime currentDateTime = LoadDateTime(CURRENT_DATE_TIME);
-		float days = (float)DateTimeAssistant.TimeDiff(currentDateTime);
+		float seconds = (float)DateTimeAssistant.TimeDiff(currentDateTime);
 
-		if (days > 0) {
+		if (seconds > 0) {
 			SaveDateTime(CURRENT_DATE_TIME, System.DateTime.Now);
 		}
 	}

@@ -66,7 +66,7 @@ public class LevelButton : MonoBehaviour
 		// Only the current level's button spawns the particle effect.
 		if (ProfileAssistant.main.local_profile.current_level == level)
 		{
-			GameObject obj = Instantiate(m_particle, transform.position, transform.rotation);
+			Instantiate(m_particle, transform.position, transform.rotation);
 		}
 
 		 if( IsLocked() )

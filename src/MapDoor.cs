@@ -45,7 +45,7 @@ public class MapDoor : MonoBehaviour {
 		gameObject.name = "MapDoor" + stageDoorNumber;
 
         SortingLayer.SortingLayerY(transform.position, m_doorsprite, 0);
-        SortingLayer.SortingLayerY(transform.position + new Vector3(0,1,0), m_doorsprite_under, 0);
+        SortingLayer.SortingLayerY(transform.position + Vector3.up, m_doorsprite_under, 0);
 
         CheckDoor ();
 		SetDoorSprites ();

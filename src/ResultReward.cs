@@ -58,7 +58,7 @@ public class ResultReward : MonoBehaviour
 	/// </summary>
 	private void SetItem(GameObject _object, int _itemCount)
 	{
-		GameObject temp = Instantiate(_object, transform.position, Quaternion.identity) as GameObject;
+		GameObject temp = Instantiate(_object, transform.position, Quaternion.identity);
 		temp.transform.SetParent(this.transform);
 		temp.transform.localScale = Vector3.one;
 

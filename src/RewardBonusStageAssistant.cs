@@ -60,8 +60,8 @@ public class RewardBonusStageAssistant : MonoBehaviour
     //ボーナス用のスプライトをランダム抽選
     public Sprite RandomSitoSelect()
     {
-        int m_rnd = Random.Range(0, m_BonusSitoSprites.Length);
-        return m_BonusSitoSprites[m_rnd];
+        int rnd = Random.Range(0, m_BonusSitoSprites.Length);
+        return m_BonusSitoSprites[rnd];
     }
 
     //解放済みのステージからランダム抽選
@@ -72,10 +72,10 @@ public class RewardBonusStageAssistant : MonoBehaviour
             m_bonusStageNumber = -1;
             return;
         }
-        int m_rnd = ProfileAssistant.main.local_profile.unlock_stage - 1;
-        // m_rnd is the newest unlocked stage, and the integer Random.Range excludes its maximum:
+        int newestStage = ProfileAssistant.main.local_profile.unlock_stage - 1;
+        // newestStage is the newest unlocked stage, and the integer Random.Range excludes its maximum:
         // unlock_stage 5 gives 0 to 4, and unlock_stage 1 gives 0.
-        m_bonusStageNumber = Random.Range(0, m_rnd + 1);
+        m_bonusStageNumber = Random.Range(0, newestStage + 1);
     }
 
     //戻り値は朝、夕方、夜、の順に大きくなる

@@ -102,10 +102,10 @@ public class RewardLife : MonoBehaviour
 	/// </summary>
 	private void Reward(int _count)
 	{
-		int moveCount = PlayerPrefs.GetInt("MOVIE_LIFE");
-		moveCount--;
+		int movieCount = PlayerPrefs.GetInt("MOVIE_LIFE");
+		movieCount--;
 
-		PlayerPrefs.SetInt("MOVIE_LIFE", moveCount);
+		PlayerPrefs.SetInt("MOVIE_LIFE", movieCount);
 
 		ProfileAssistant.main.local_profile["life"] += 1;
 		UserProfileUtils.WriteProfileOnDevice(ProfileAssistant.main.local_profile);

@@ -124,10 +124,10 @@ public class RewardRoulette : MonoBehaviour
 	/// </summary>
 	private void Reward(int _count)
 	{
-		int moveCount = PlayerPrefs.GetInt("MOVIE_ROULETTE");
-		moveCount--;
+		int movieCount = PlayerPrefs.GetInt("MOVIE_ROULETTE");
+		movieCount--;
 
-		PlayerPrefs.SetInt("MOVIE_ROULETTE", moveCount);
+		PlayerPrefs.SetInt("MOVIE_ROULETTE", movieCount);
 
 		UserProfileUtils.WriteProfileOnDevice(ProfileAssistant.main.local_profile);
 

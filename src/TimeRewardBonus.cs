@@ -187,11 +187,10 @@ public class TimeRewardBonus : MonoBehaviour {
 		//自身を非表示
 		m_RewardImage.SetActive(false);
 		//イベントに送信
-		string s1 = "TimeRewardBonus";
 		// Analytics event "TimeRewardBonus" with Open=true, sent on every claim.
 		Dictionary<string, object> d = new Dictionary<string, object>(){
 			{"Open", true}
 		};
-		Analytics.CustomEvent(s1, d);
+		Analytics.CustomEvent("TimeRewardBonus", d);
 	}
 }

@@ -55,7 +55,7 @@ public class ManagersTests : GameTest
 		Assert.False(MessageAssistant.main.m_IsFirstLoad);
 	}
 
-	// Job 4: the first claim
+	// The first claim
 	[Fact]
 	public void LoginBonus_FirstLaunch_PutsTreasureAndCherriesInTheBox()
 	{

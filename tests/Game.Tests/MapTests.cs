@@ -53,7 +53,6 @@ public class MapTests : GameTest
 		for (int level = from; level <= to; level++) profile.SetScore(level, Level.all[level].thirdStarScore + 1);
 	}
 
-	// Job 7
 	[Fact]
 	public void Map_ShowsStarsLocksAndTheCurrentLevel_AndStartsAnOpenLevel()
 	{
@@ -111,7 +110,6 @@ public class MapTests : GameTest
 		Assert.True(Shown("LevelList"));
 	}
 
-	// Job 8
 	[Fact]
 	public void Door_WithFlowers_OpensTheNextArea()
 	{
@@ -169,7 +167,6 @@ public class MapTests : GameTest
 		Assert.Equal(new[] { 70, 6 }, new[] { Saved.current_level, Saved.unlock_stage });
 	}
 
-	// Job 14
 	[Fact]
 	public void Cherry_StartsAChallenge_CountsItsClear_AndWaitsForItsTimer()
 	{
