@@ -11,7 +11,6 @@ public static class AMath
 		{
 				Vector3 dir = _end - _start;
 				dir.Normalize ();
-				Quaternion q = Quaternion.FromToRotation (_vector, dir);
-				return q;
+				return Quaternion.FromToRotation (_vector, dir);
 		}
 }

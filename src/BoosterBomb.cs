@@ -3,6 +3,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Berry.Utils;
+using SkillAnimationName = SitoAnimationAssistant.SkillAnimationNameType;
 
 public class BoosterBomb : IBoosterLogic {
 	public Animation spoon;
@@ -56,7 +57,7 @@ public class BoosterBomb : IBoosterLogic {
 					SessionAssistant.main.m_IsSalmonWait = false;
 					AudioAssistant.Shot ("SalmonKawauso");
 					ActiveSkillControl asc = FindObjectOfType<ActiveSkillControl> ().GetComponent<ActiveSkillControl> ();
-					asc.ChangeSkillImage (SitoAnimationAssistant.main.GetSkillSitoSprite (0));
+					asc.ChangeSkillImage (SitoAnimationAssistant.main.GetSkillSitoSprite ((int)SkillAnimationName.Bomb));
 					yield return StartCoroutine (asc.ActiveSkill ());
                     // Holds CPanel.uiAnimation above zero until the crush ends. Routines that wait
                     // on it, such as the Salmon page transitions, stay blocked meanwhile.
@@ -167,7 +168,7 @@ public class BoosterBomb : IBoosterLogic {
 		Slot s = Slot.GetSlot (coord);
 		if (s) {
 			if (s.chip) {
-                s.chip.ActiveSkillDead( SitoAnimationAssistant.main.GetSitoAnimList(0));
+                s.chip.ActiveSkillDead( SitoAnimationAssistant.main.GetSitoAnimList((int)SkillAnimationName.Bomb));
 			}
             FieldAssistant.main.BlockCrush(coord , false , false);
             FieldAssistant.main.JellyCrush(s.coord);
@@ -188,7 +189,7 @@ public class BoosterBomb : IBoosterLogic {
 		}
 		if (slot && slot.chip) { 
 			Chip chip = slot.chip; 
-            chip.ActiveSkillDead( SitoAnimationAssistant.main.GetSitoAnimList(0));
+            chip.ActiveSkillDead( SitoAnimationAssistant.main.GetSitoAnimList((int)SkillAnimationName.Bomb));
         }
 		// The bounds are inclusive: 0..width−1 and 0..height−1.
 		return coord.IsItHit (0, 0, LevelProfile.main.width - 1, LevelProfile.main.height - 1);

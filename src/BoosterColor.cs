@@ -90,7 +90,7 @@ public class BoosterColor : IBoosterLogic
                     // 演出
                     yield return new WaitForSeconds(0.1f);
                     // 対象のチップを吸着
-                    List<Chip> deathSlots = new List<Chip>();
+                    List<Chip> deathChips = new List<Chip>();
                     // Power-ups are assigned in their own pass. The second pass then reads each
                     // slot's chip after AddPowerup has run. Both passes skip the tapped slot.
                     for (key.x = 0; key.x < LevelProfile.main.width; key.x++)
@@ -119,13 +119,13 @@ public class BoosterColor : IBoosterLogic
                             Slot s = Slot.GetSlot(key);
                             if (s && s.chip && s.chip.id == pickNumber)
                             {
-                                deathSlots.Add(s.chip);
+                                deathChips.Add(s.chip);
                             }
                         }
                     }
                     // Counted before any of the collected chips are destroyed.
                     SessionAssistant.main.EventCounter();
-                    foreach (Chip ch in deathSlots)
+                    foreach (Chip ch in deathChips)
                     {
                         FieldAssistant.main.BlockCrush(ch.slot.coord, true, false);
                         FieldAssistant.main.JellyCrush(ch.slot.coord);

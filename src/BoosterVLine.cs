@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Berry.Utils;
+using SkillAnimationName = SitoAnimationAssistant.SkillAnimationNameType;
 
 /// <summary>
 /// Booster that lets the player pick a chip with id 2 and clears its column. A VLineBomb gets a
@@ -74,7 +75,7 @@ public class BoosterVLine : IBoosterLogic
                     AudioAssistant.Shot("SalmonUsagi");
                     GameObject asParent = Object.FindObjectOfType<ActiveSkillControl>().gameObject;
                     var asc = asParent.GetComponent<ActiveSkillControl>();
-                    asc.ChangeSkillImage(SitoAnimationAssistant.main.GetSkillSitoSprite(2));
+                    asc.ChangeSkillImage(SitoAnimationAssistant.main.GetSkillSitoSprite((int)SkillAnimationName.Vline));
                     yield return StartCoroutine(asc.ActiveSkill());
 
 
@@ -90,7 +91,7 @@ public class BoosterVLine : IBoosterLogic
                     // Spends one salmon2 item, then refreshes every counter that shows it.
                     ProfileAssistant.main.local_profile["salmon2"]--;
                     ItemCounter.RefreshAll();
-                    if (target.chip) target.chip.ActiveSkillDead(SitoAnimationAssistant.main.GetSitoAnimList(2));
+                    if (target.chip) target.chip.ActiveSkillDead(SitoAnimationAssistant.main.GetSitoAnimList((int)SkillAnimationName.Vline));
 
                     ProjectParameters.main.chip_accele = 0;
                     SessionAssistant.main.ChipAccele();
@@ -256,7 +257,7 @@ public class BoosterVLine : IBoosterLogic
         if (s && s.chip)
         {
             Chip c = s.chip;
-            c.ActiveSkillDead(SitoAnimationAssistant.main.GetSitoAnimList(2));
+            c.ActiveSkillDead(SitoAnimationAssistant.main.GetSitoAnimList((int)SkillAnimationName.Vline));
         }
 
         return coord.IsItHit(0, 0, LevelProfile.main.width - 1, LevelProfile.main.height - 1);

@@ -11,7 +11,7 @@ public class ColorTargetBar : MonoBehaviour
 
     ModeMask modeMask;
     
-    int z;
+    int count;
     bool active = true;
 
     void Awake()
@@ -52,11 +52,11 @@ public class ColorTargetBar : MonoBehaviour
 
         for ( int i = 0; i < 6; i++)
         {
-            this.z = v[i];
+            this.count = v[i];
 
-            this.counters[i].text = this.z.ToString();
+            this.counters[i].text = this.count.ToString();
             // A colour with zero or fewer pieces left is hidden.
-            this.items[i].gameObject.SetActive( this.z > 0 );
+            this.items[i].gameObject.SetActive( this.count > 0 );
         } 
     }
 

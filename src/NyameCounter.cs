@@ -38,7 +38,7 @@ public class NyameCounter : MonoBehaviour
     void OnEnable()
     {
         // Starting at NYAME_TIME keeps the character closed until the first gain.
-        m_NyameTimer = 1.0f;
+        m_NyameTimer = NYAME_TIME;
         SetGaugeVisible(true);
     }
 
@@ -74,7 +74,7 @@ public class NyameCounter : MonoBehaviour
     {
         m_NyameGauge.fillAmount = 0;
         m_NyameCounter = 0;
-        m_NyameTimer = 1.0f;
+        m_NyameTimer = NYAME_TIME;
         m_IsSkill = false;
         UpdateGauge();
 

@@ -33,7 +33,7 @@ public class ONKPLightningManager : MonoBehaviour
         for (int i = 0; i < m_MaxLightningCount; i++)
         {
             //生成して自分の子供にして格納
-            GameObject tmpObject = Instantiate(m_LightningObject, transform.position, Quaternion.identity) as GameObject;
+            GameObject tmpObject = Instantiate(m_LightningObject, transform.position, Quaternion.identity);
             tmpObject.transform.SetParent(transform);
             m_ONKPLightnings.Add(tmpObject.GetComponent<ONKPLightningObject>());
         }

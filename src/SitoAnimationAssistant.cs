@@ -52,8 +52,8 @@ public class SitoAnimationAssistant : MonoBehaviour
     {
         return m_SkillSito[_number];
     }
-    public List<Sprite> GetSitoAnimList(int _sitoList)
+    public List<Sprite> GetSitoAnimList(int _number)
     {
-        return m_SitoList[_sitoList].Sito;
+        return m_SitoList[_number].Sito;
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The board: playing a level (job 9), its results (job 10) and the rules they rest on.
+/// The board: playing a level, its results and the rules they rest on.
 /// </summary>
 public class BoardTests : GameTest
 {
@@ -63,7 +63,7 @@ public class BoardTests : GameTest
 		return Slot.all.Values.All(s => !s.CanHoldChip() || (s.chip && s.chip.IsSettled()));
 	}
 
-	// Job 9 and 10: a level button starts the level; one move clears its jellies and wins.
+	// A level button starts the level; one move clears its jellies and wins.
 	[Fact]
 	public void Level_PlayedToAWin_ShowsResultsAndSavesTheClear()
 	{
@@ -95,7 +95,7 @@ public class BoardTests : GameTest
 		Assert.Equal(1, saved.flower);
 	}
 
-	// Job 10: running out of time loses and saves nothing.
+	// Running out of time loses and saves nothing.
 	[Fact]
 	public void Level_RunOutOfTime_LosesAndSavesNoScore()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The companions' boosters on the Field page (job 11), the bomb mixes (job 12) and the crush
+/// The companions' boosters on the Field page, the bomb mixes and the crush
 /// patterns they rest on. The board is level 61: 7x7, six colours, no target but the score.
 /// </summary>
 public class BoosterTests : GameTest
@@ -66,7 +66,7 @@ public class BoosterTests : GameTest
 		Assert.All(split.missed, c => Assert.True(c));
 	}
 
-	// Job 11: each button's booster takes a tap on a chip of its colour, crushes its area, spends
+	// Each button's booster takes a tap on a chip of its colour, crushes its area, spends
 	// one of its companions and counts the use; then the board plays on.
 	[Theory]
 	[InlineData(1, 0, "otter", "square")]
@@ -237,7 +237,7 @@ public class BoosterTests : GameTest
 		Assert.Equal(type, ChipAt(x, y).chipType);
 	}
 
-	// Job 12: bombs made by matches at 3x2 and 3x3; the one at 3x2 is swapped onto 3x3 and the
+	// Bombs made by matches at 3x2 and 3x3; the one at 3x2 is swapped onto 3x3 and the
 	// mix clears its pattern around 3x3.
 	[Theory]
 	[InlineData("SimpleBomb", "SimpleBomb", "square")]
