@@ -59,12 +59,12 @@ public class TutorialStage10 : MonoBehaviour, TutorialEvent
         {
             if (obj.gameObject.name.Contains("Bomb"))
             {
-                foreach (Transform fruit in obj.transform)
+                foreach (Transform chip in obj.transform)
                 {
-                    if (fruit.gameObject.name.Contains("Chip"))
+                    if (chip.gameObject.name.Contains("Chip"))
                     {
-                        fruit.GetComponent<SpriteRenderer>().sortingLayerName = _layer;
-                        fruit.GetComponent<SpriteRenderer>().sortingOrder = _order;
+                        chip.GetComponent<SpriteRenderer>().sortingLayerName = _layer;
+                        chip.GetComponent<SpriteRenderer>().sortingOrder = _order;
 
                         GameObject tw = ContentAssistant.main.GetItem("TutorialWave");
                         tw.transform.position = obj.transform.position;
@@ -97,9 +97,9 @@ public class TutorialStage10 : MonoBehaviour, TutorialEvent
 
                     obj.GetComponent<Chip>().StopFlash();
 
-                    foreach (Transform fruit in obj.transform)
+                    foreach (Transform wave in obj.transform)
                     {
-                        if (fruit.gameObject.name.Contains("TutorialWave")) Destroy(fruit.gameObject);
+                        if (wave.gameObject.name.Contains("TutorialWave")) Destroy(wave.gameObject);
                     }
                 }
             }
@@ -113,16 +113,16 @@ public class TutorialStage10 : MonoBehaviour, TutorialEvent
             // Every Bomb child is handled, but only the first Chip inside each one.
             if (obj.gameObject.name.Contains("Bomb"))
             {
-                foreach (Transform fruit in obj.transform)
+                foreach (Transform chip in obj.transform)
                 {
-                    if (fruit.gameObject.name.Contains("Chip"))
+                    if (chip.gameObject.name.Contains("Chip"))
                     {
-                        fruit.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
-                        fruit.GetComponent<SpriteRenderer>().sortingOrder = 3;
+                        chip.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
+                        chip.GetComponent<SpriteRenderer>().sortingOrder = 3;
 
                         GameObject tw = ContentAssistant.main.GetItem("TutorialWave");
-                        tw.transform.position = fruit.transform.position;
-                        tw.transform.SetParent(fruit.transform);
+                        tw.transform.position = chip.transform.position;
+                        tw.transform.SetParent(chip.transform);
 
                         break;
                     }

@@ -46,8 +46,8 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
     /// </summary>
     void ChangeSortingOrder(string _current, string _layer, int _order)
     {
-        GameObject _chip = GameObject.Find(_current);
-        foreach (Transform _child in _chip.transform)
+        GameObject _slot = GameObject.Find(_current);
+        foreach (Transform _child in _slot.transform)
         {
             if (_child.gameObject.name.Contains("Bomb"))
             {
@@ -73,13 +73,13 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
     /// </summary>
     void SetBoxCollider2D(string _current, bool _flag)
     {
-        GameObject _chip = GameObject.Find(_current);
-        _chip.GetComponent<BoxCollider2D>().enabled = _flag;
+        GameObject _slot = GameObject.Find(_current);
+        _slot.GetComponent<BoxCollider2D>().enabled = _flag;
         // The reset path touches only direct children named "Chip". It puts them back on the
         // "Chips" layer at order 3, stops their flashing and destroys any TutorialWave under them.
         if (!_flag)
         {
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Chip") )
                 {
@@ -99,7 +99,7 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
         else
         {
             // Bomb
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Bomb"))
                 {
@@ -120,7 +120,7 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
                 }
             }
             //Simple
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Simple"))
                 {
@@ -133,7 +133,7 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
                 }
             }
             //Apple
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Apple"))
                 {
@@ -147,7 +147,7 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
                 }
             }
             //Other
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 // Every direct child with a Chip component flashes, including ones already lifted
                 // above.
@@ -224,8 +224,8 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
 
         m_Tm.SetMaskSeet("UI", -1);
 
-        GameObject _tutorialChip = ContentAssistant.main.GetItem("TutorialBigWave");
-        _tutorialChip.transform.position = GameObject.Find("UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster1").transform.position;
+        GameObject _bigWave = ContentAssistant.main.GetItem("TutorialBigWave");
+        _bigWave.transform.position = GameObject.Find("UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster1").transform.position;
         // Adds one salmon0 to the local profile so MUBooster1 has a charge to spend in this step.
         ProfileAssistant.main.local_profile["salmon0"]++;
         yield return new WaitForSeconds(0.1f);
@@ -241,7 +241,7 @@ public class TutorialStage11 : MonoBehaviour, TutorialEvent
         m_Text.text = LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.PZ_TutorialLevel11_Mes2);
         while (!m_IsNext) yield return null;
 
-        Destroy(_tutorialChip);
+        Destroy(_bigWave);
 
         SetBoxCollider2D("/Slots/Slot_3x6", true);
         yield return new WaitForSeconds(0.1f);

@@ -45,8 +45,8 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
     /// </summary>
     void ChangeSortingOrder(string _current, string _layer, int _order)
     {
-        GameObject _chip = GameObject.Find(_current);
-        foreach (Transform _child in _chip.transform)
+        GameObject _slot = GameObject.Find(_current);
+        foreach (Transform _child in _slot.transform)
         {
             if (_child.gameObject.name.Contains("Bomb"))
             {
@@ -72,11 +72,11 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
     /// </summary>
     void SetBoxCollider2D(string _current, bool _flag)
     {
-        GameObject _chip = GameObject.Find(_current);
-        _chip.GetComponent<BoxCollider2D>().enabled = _flag;
+        GameObject _slot = GameObject.Find(_current);
+        _slot.GetComponent<BoxCollider2D>().enabled = _flag;
         if (!_flag)
         {
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Chip") )
                 {
@@ -96,7 +96,7 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
         else
         {
             // Bomb
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Bomb"))
                 {
@@ -116,7 +116,7 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
                 }
             }
             //Simple
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Simple"))
                 {
@@ -129,7 +129,7 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
                 }
             }
             //Apple
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.gameObject.name.Contains("Apple"))
                 {
@@ -142,7 +142,7 @@ public class TutorialStage13 : MonoBehaviour, TutorialEvent
                 }
             }
             //Other
-            foreach (Transform _child in _chip.transform)
+            foreach (Transform _child in _slot.transform)
             {
                 if (_child.GetComponent<Chip>() != null)
                 {

@@ -200,10 +200,10 @@ public class TutorialStage19 : MonoBehaviour, TutorialEvent
     {
         // Turns off input on every slot so that no piece can be swapped until chosen slots are
         // re-enabled. Slots without a BoxCollider2D are skipped.
-        foreach (var c in GameObject.Find("Slots").transform)
+        foreach (Transform slot in GameObject.Find("Slots").transform)
         {
-            if (((Transform)c).GetComponent<BoxCollider2D>())
-                ((Transform)c).GetComponent<BoxCollider2D>().enabled = false;
+            if (slot.GetComponent<BoxCollider2D>())
+                slot.GetComponent<BoxCollider2D>().enabled = false;
         }
         TutorialControlButtons(false);
         yield return m_Tm.SeatFadeIn();
@@ -306,10 +306,10 @@ public class TutorialStage19 : MonoBehaviour, TutorialEvent
         yield return StartCoroutine(m_Tm.SeatFadeOut());
         // Restores input to every slot and to the buttons. Completion is left to SessionAssistant,
         // which calls TutorialComplate.
-        foreach (var c in GameObject.Find("Slots").transform)
+        foreach (Transform slot in GameObject.Find("Slots").transform)
         {
-            if (((Transform)c).GetComponent<BoxCollider2D>())
-                ((Transform)c).GetComponent<BoxCollider2D>().enabled = true;
+            if (slot.GetComponent<BoxCollider2D>())
+                slot.GetComponent<BoxCollider2D>().enabled = true;
         }
         TutorialControlButtons(true);
         FindObjectOfType<SessionAssistant>().TutorialFinishSet(TutorialComplate);

@@ -160,8 +160,8 @@ public class TutorialStage21 : MonoBehaviour, TutorialEvent{
         m_Anim.SetTrigger("Next");
         m_Tm.SetMaskSeet("UI", -1);
         // Marker over MUBooster2. It is destroyed once the booster press calls NextAction.
-        GameObject booster = ContentAssistant.main.GetItem("TutorialBigWave");
-        booster.transform.position = GameObject.Find("UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster2").transform.position;
+        GameObject wave = ContentAssistant.main.GetItem("TutorialBigWave");
+        wave.transform.position = GameObject.Find("UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster2").transform.position;
         // Adds one to the "salmon1" count so the booster has something to use. The button and its
         // counter text only show the new count after the refresh calls below.
         ProfileAssistant.main.local_profile["salmon1"]++;
@@ -178,7 +178,7 @@ public class TutorialStage21 : MonoBehaviour, TutorialEvent{
         while(!m_IsNext){
             yield return null;
         }
-        Destroy(booster);
+        Destroy(wave);
         SetBoxCollider2D("/Slots/Slot_3x6", true);
         // BoosterHLine is looked up after a 0.1 s wait. If no instance exists by then,
         // FindObjectOfType returns null and the next call throws.

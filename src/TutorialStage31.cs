@@ -159,7 +159,7 @@ public class TutorialStage31 : MonoBehaviour , TutorialEvent
 			foreach( Transform t in current.transform )
 			{
 				// Every child with a Chip component flashes, whatever its name.
-				if( ( t.GetComponent<Chip>() != null ) )
+				if( t.GetComponent<Chip>() != null )
 				{
 					
 					t.GetComponent<Chip>().Flashing();
@@ -254,8 +254,8 @@ public class TutorialStage31 : MonoBehaviour , TutorialEvent
 		m_Anim.SetTrigger( "Next" );
 		m_Tm.SetMaskSeet( "UI" , -1 );
 
-		GameObject bomb = ContentAssistant.main.GetItem( "TutorialBigWave" );
-		bomb.transform.position = GameObject.Find( "UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster3" ).transform.position;
+		GameObject wave = ContentAssistant.main.GetItem( "TutorialBigWave" );
+		wave.transform.position = GameObject.Find( "UI/Field/Portrait/BottomBar/BoosterPanel/BoosterGrid/MUBooster3" ).transform.position;
 		
 		// Adds one "salmon2" so the booster has a charge for the tutorial; the button and its
 		// counter are refreshed below so the added charge shows.
@@ -286,7 +286,7 @@ public class TutorialStage31 : MonoBehaviour , TutorialEvent
 			yield return null;
 		}
 
-		Destroy( bomb );
+		Destroy( wave );
 		
 		// 挟めるサケのソートオーダー変更
 		SetBoxCollider2D( "/Slots/Slot_3x6" , true );
@@ -295,8 +295,7 @@ public class TutorialStage31 : MonoBehaviour , TutorialEvent
 		yield return new WaitForSeconds( 0.1f );
 		// Needs a BoosterVLine already in the scene; the 0.1 s wait above gives it time to appear.
 		// FindObjectOfType returns null if none exists, and this line then throws.
-		BoosterVLine vl = FindObjectOfType<BoosterVLine>();
-		vl.TutorialActionSet( NextAction );
+		FindObjectOfType<BoosterVLine>().TutorialActionSet( NextAction );
 
 		m_IsNext = false;
 

@@ -152,7 +152,7 @@ public class TutorialStage4 : MonoBehaviour , TutorialEvent
 			foreach( Transform t in current.transform )
 			{
 				// Every child with a Chip component flashes, regardless of name.
-				if( ( t.GetComponent<Chip>() != null ) )
+				if( t.GetComponent<Chip>() != null )
 				{
 					
 					t.GetComponent<Chip>().Flashing();

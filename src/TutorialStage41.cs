@@ -51,11 +51,11 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 
 		// The break below means only the first child named "Bomb" is handled. Every "Chip" under
 		// it gets a wave placed at, and parented to, the Bomb itself.
-		foreach( Transform transform in current.transform)
+		foreach( Transform child in current.transform)
 		{
-			if (transform.gameObject.name.Contains("Bomb"))
+			if (child.gameObject.name.Contains("Bomb"))
 			{
-				foreach (Transform trans in transform.transform)
+				foreach (Transform trans in child.transform)
 				{
 					if (trans.gameObject.name.Contains("Chip"))
 					{
@@ -63,8 +63,8 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 						trans.GetComponent< SpriteRenderer >().sortingOrder = _order;
 
 						GameObject wave=  ContentAssistant.main.GetItem("TutorialWave");
-						wave.transform.position = transform.transform.position;
-						wave.transform.SetParent(transform.transform);
+						wave.transform.position = child.transform.position;
+						wave.transform.SetParent(child.transform);
 					}
 
 				}
@@ -83,15 +83,15 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 
 		if (_flag==false)
 		{
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Chip"))
+				if (child.gameObject.name.Contains("Chip"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "Chips";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
-					transform.GetComponent<Chip>().StopFlash();
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "Chips";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent<Chip>().StopFlash();
 
-					foreach (Transform trans in transform.transform)
+					foreach (Transform trans in child.transform)
 					{
 						if (trans.gameObject.name.Contains("TutorialWave"))
 						{
@@ -104,11 +104,11 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 		}
 		else
 		{
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Bomb"))
+				if (child.gameObject.name.Contains("Bomb"))
 				{
-					foreach (Transform trans in transform.transform)
+					foreach (Transform trans in child.transform)
 					{
 						if (trans.gameObject.name.Contains("Chip"))
 						{
@@ -126,39 +126,39 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Simple"))
+				if (child.gameObject.name.Contains("Simple"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
 
 					GameObject wave=  ContentAssistant.main.GetItem("TutorialWave");
-					wave.transform.position = transform.transform.position;
-					wave.transform.SetParent(transform.transform);
+					wave.transform.position = child.transform.position;
+					wave.transform.SetParent(child.transform);
 
 					break;
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Apple"))
+				if (child.gameObject.name.Contains("Apple"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
 
-					transform.GetComponent<Apple>().m_Canvas.sortingLayerName = "UI";
-					transform.GetComponent<Apple>().m_Canvas.sortingOrder = 3;
+					child.GetComponent<Apple>().m_Canvas.sortingLayerName = "UI";
+					child.GetComponent<Apple>().m_Canvas.sortingOrder = 3;
 					break;
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.GetComponent<Chip>() != null)
+				if (child.GetComponent<Chip>() != null)
 				{
-					transform.GetComponent<Chip>().Flashing();
+					child.GetComponent<Chip>().Flashing();
 					continue;
 				}
 			}
@@ -210,11 +210,11 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 	{
 		// Locks every slot so only the slots reopened by SetBoxCollider2D take taps. All of them
 		// are unlocked again after the final fade-out.
-		foreach (Transform transform in GameObject.Find( "Slots" ).transform)
+		foreach (Transform slot in GameObject.Find( "Slots" ).transform)
 		{
-			if (transform.GetComponent<BoxCollider2D>())
+			if (slot.GetComponent<BoxCollider2D>())
 			{
-				( transform.GetComponent< BoxCollider2D >() ).enabled = false;
+				slot.GetComponent< BoxCollider2D >().enabled = false;
 			}
 		}
 
@@ -319,11 +319,11 @@ public class TutorialStage41 : MonoBehaviour , TutorialEvent {
 
 		yield return StartCoroutine( m_Tm.SeatFadeOut() );
 
-		foreach (Transform transform in GameObject.Find( "Slots" ).transform)
+		foreach (Transform slot in GameObject.Find( "Slots" ).transform)
 		{
-			if (transform.GetComponent<BoxCollider2D>())
+			if (slot.GetComponent<BoxCollider2D>())
 			{
-				( transform.GetComponent< BoxCollider2D >() ).enabled = true;
+				slot.GetComponent< BoxCollider2D >().enabled = true;
 			}
 		}
 

@@ -47,11 +47,11 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 		GameObject current = GameObject.Find(_current);
 
 		// Only the first "Bomb" child is handled, because of the break below.
-		foreach( Transform transform in current.transform)
+		foreach( Transform child in current.transform)
 		{
-			if (transform.gameObject.name.Contains("Bomb"))
+			if (child.gameObject.name.Contains("Bomb"))
 			{
-				foreach (Transform trans in transform.transform)
+				foreach (Transform trans in child.transform)
 				{
 					if (trans.gameObject.name.Contains("Chip"))
 					{
@@ -59,8 +59,8 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 						trans.GetComponent< SpriteRenderer >().sortingOrder = _order;
 
 						GameObject wave=  ContentAssistant.main.GetItem("TutorialWave");
-						wave.transform.position = transform.transform.position;
-						wave.transform.SetParent(transform.transform);
+						wave.transform.position = child.transform.position;
+						wave.transform.SetParent(child.transform);
 					}
 
 				}
@@ -79,15 +79,15 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 
 		if (_flag==false)
 		{
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Chip"))
+				if (child.gameObject.name.Contains("Chip"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "Chips";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
-					transform.GetComponent<Chip>().StopFlash();
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "Chips";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent<Chip>().StopFlash();
 
-					foreach (Transform trans in transform.transform)
+					foreach (Transform trans in child.transform)
 					{
 						if (trans.gameObject.name.Contains("TutorialWave"))
 						{
@@ -100,11 +100,11 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 		}
 		else
 		{
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Bomb"))
+				if (child.gameObject.name.Contains("Bomb"))
 				{
-					foreach (Transform trans in transform.transform)
+					foreach (Transform trans in child.transform)
 					{
 						if (trans.gameObject.name.Contains("Chip"))
 						{
@@ -122,39 +122,39 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Simple"))
+				if (child.gameObject.name.Contains("Simple"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
 
 					GameObject wave=  ContentAssistant.main.GetItem("TutorialWave");
-					wave.transform.position = transform.transform.position;
-					wave.transform.SetParent(transform.transform);
+					wave.transform.position = child.transform.position;
+					wave.transform.SetParent(child.transform);
 
 					break;
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.gameObject.name.Contains("Apple"))
+				if (child.gameObject.name.Contains("Apple"))
 				{
-					transform.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
-					transform.GetComponent< SpriteRenderer >().sortingOrder = 3;
+					child.GetComponent< SpriteRenderer >().sortingLayerName = "UI";
+					child.GetComponent< SpriteRenderer >().sortingOrder = 3;
 
-					transform.GetComponent<Apple>().m_Canvas.sortingLayerName = "UI";
-					transform.GetComponent<Apple>().m_Canvas.sortingOrder = 3;
+					child.GetComponent<Apple>().m_Canvas.sortingLayerName = "UI";
+					child.GetComponent<Apple>().m_Canvas.sortingOrder = 3;
 					break;
 				}
 			}
 
-			foreach (Transform transform in current.transform)
+			foreach (Transform child in current.transform)
 			{
-				if (transform.GetComponent<Chip>() != null)
+				if (child.GetComponent<Chip>() != null)
 				{
-					transform.GetComponent<Chip>().Flashing();
+					child.GetComponent<Chip>().Flashing();
 					continue;
 				}
 			}
@@ -206,11 +206,11 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 	{
 		// Locks every slot so only the three opened below take taps. All are unlocked again after
 		// the last fade-out.
-		foreach (Transform transform in GameObject.Find( "Slots" ).transform)
+		foreach (Transform slot in GameObject.Find( "Slots" ).transform)
 		{
-			if (transform.GetComponent<BoxCollider2D>())
+			if (slot.GetComponent<BoxCollider2D>())
 			{
-				( transform.GetComponent< BoxCollider2D >() ).enabled = false;
+				slot.GetComponent< BoxCollider2D >().enabled = false;
 			}
 		}
 
@@ -301,11 +301,11 @@ public class TutorialStage5 : MonoBehaviour , TutorialEvent {
 
 		yield return StartCoroutine( m_Tm.SeatFadeOut() );
 
-		foreach (Transform transform in GameObject.Find( "Slots" ).transform)
+		foreach (Transform slot in GameObject.Find( "Slots" ).transform)
 		{
-			if (transform.GetComponent<BoxCollider2D>())
+			if (slot.GetComponent<BoxCollider2D>())
 			{
-				( transform.GetComponent< BoxCollider2D >() ).enabled = true;
+				slot.GetComponent< BoxCollider2D >().enabled = true;
 			}
 		}
 

@@ -160,9 +160,9 @@ public class TutorialStage51 : MonoBehaviour, TutorialEvent {
 	/// reacts while hints play.
 	/// </summary>
 	private IEnumerator StartEvent() {
-		foreach(Transform pos in GameObject.Find("Slots").transform) {
-			if(pos.GetComponent<BoxCollider2D>()) {
-				pos.GetComponent<BoxCollider2D>().enabled = false;
+		foreach(Transform slot in GameObject.Find("Slots").transform) {
+			if(slot.GetComponent<BoxCollider2D>()) {
+				slot.GetComponent<BoxCollider2D>().enabled = false;
 			}
 		}
 		TutorialControlButtons(false);
@@ -230,9 +230,9 @@ public class TutorialStage51 : MonoBehaviour, TutorialEvent {
 		// the board reappears.
 		SetBoxCollider2D("/Slots/Slot_3x6", false);
 		yield return(StartCoroutine(m_Tm.SeatFadeOut()));
-		foreach(Transform pos in GameObject.Find("Slots").transform) {
-			if(pos.GetComponent<BoxCollider2D>()) {
-				pos.GetComponent<BoxCollider2D>().enabled = true;
+		foreach(Transform slot in GameObject.Find("Slots").transform) {
+			if(slot.GetComponent<BoxCollider2D>()) {
+				slot.GetComponent<BoxCollider2D>().enabled = true;
 			}
 		}
 		TutorialControlButtons(true);

@@ -216,8 +216,8 @@ public class TutorialStage8 : MonoBehaviour, TutorialEvent {
         // Setting the flag here lets the first wait pass at once, so the first step follows the
         // fade-in directly.
         m_IsNext = true;
-        GameObject lTargetString = ContentAssistant.main.GetItem("TutorialBigWave");
-        lTargetString.transform.position = GameObject.Find("LimitTargetPosition").transform.position;
+        GameObject lBigWave = ContentAssistant.main.GetItem("TutorialBigWave");
+        lBigWave.transform.position = GameObject.Find("LimitTargetPosition").transform.position;
         while (!m_IsNext)
         {
             yield return null;
@@ -266,7 +266,7 @@ public class TutorialStage8 : MonoBehaviour, TutorialEvent {
         // Waits one frame before restarting the timer and removing the target marker.
         yield return null;
         SessionAssistant.main.m_IsTimerCount = true;
-        Destroy(lTargetString);
+        Destroy(lBigWave);
     }
     /// <summary>
     /// Entry point through the TutorialEvent interface. It finishes when StartEvent finishes.

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 13: the tutorials that the session starts on their levels.
+/// The tutorials that the session starts on their levels.
 /// </summary>
 public class TutorialTests : GameTest
 {
