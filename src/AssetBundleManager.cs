@@ -11,10 +11,8 @@ public class AssetBundleManager : MonoBehaviour
 
 	public IEnumerator LoadAssetBundleCoroutine()
 	{
-		string url = string.Empty;
-
 		// The bundle is always fetched from this fixed URL on every start.
-		url = "https://files.example/s/roomitem?dl=1";
+		string url = "https://files.example/s/roomitem?dl=1";
 
 		yield return StartCoroutine( Download( url ) );
 	}

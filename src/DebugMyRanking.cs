@@ -102,7 +102,7 @@ public class DebugMyRanking : MonoBehaviour
         string myUUID = UserAssistant.main.GetUUID();
         // Set for each page. m_Skip moves on by 10 only when the player was not on the page just
         // read.
-        bool IsFetch = false;
+        bool isFound = false;
         //降順に並び替え
         query.OrderByDescending("RANKINGSCORE");
         //制限つける
@@ -124,11 +124,11 @@ public class DebugMyRanking : MonoBehaviour
                 foreach (NCMBObject obj in objList)
                 {
                     // The UUID is compared as a string.
-                    string name = System.Convert.ToString(obj["UUID"]);
-                    if (myUUID == name)
+                    string uuid = System.Convert.ToString(obj["UUID"]);
+                    if (myUUID == uuid)
                     {
                         _list.Add(1);
-                        IsFetch = true;
+                        isFound = true;
                         IsFetched = true;
                     }
                     else
@@ -137,7 +137,7 @@ public class DebugMyRanking : MonoBehaviour
                     }
                 }
 
-                if (!IsFetch)
+                if (!isFound)
                 {
                     m_Skip += 10;
                     // A short page is the last one: the UUID is not in the ranking.

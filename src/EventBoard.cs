@@ -88,14 +88,14 @@ public class EventBoard : MonoBehaviour
     /// </summary>
     private void GetIncentive()
     {
-        int mEventCountNumber = UserAssistant.main.GetEventCount();
+        int eventCount = UserAssistant.main.GetEventCount();
         int lGetOrder = 0;
         // The tier is the highest i ≥ 1 with m_TorophyNumber[i] <= event count, and index 0 is
         // never compared. E.g. thresholds {0,100,300,600} with count 350 give tier 2, which is 50
         // diamonds.
         for (int i = 1; i < m_Torophy.Length; i++)
         {
-            if (m_TorophyNumber[i] <= mEventCountNumber)
+            if (m_TorophyNumber[i] <= eventCount)
             {
                 lGetOrder = i;
             }
@@ -167,8 +167,8 @@ public class EventBoard : MonoBehaviour
         {
             lEventPoint = 0;
         }
-        m_PlayerPoint.text = ((lEventPoint)) + "p";
-        m_PlayerRank.text = ((RankingAssistant.main.allRankers[RankingAssistant.main.currentRank - 1].rank)) + "位";
+        m_PlayerPoint.text = lEventPoint + "p";
+        m_PlayerRank.text = RankingAssistant.main.allRankers[RankingAssistant.main.currentRank - 1].rank + "位";
         m_TorophyImage.sprite = m_Torophy[0];
         for (int i = 1; i < m_Torophy.Length; i++)
         {
@@ -238,7 +238,7 @@ public class EventBoard : MonoBehaviour
                 }
                 beforeRank = RankingAssistant.main.topRankers[_rankNumber].score;
                 // Unlike the neighbour rows, this score minus 10 is not clamped at 0.
-                scoreText[_rankNumber].text = ((1 + rankingOrder)) + "位[" + (RankingAssistant.main.topRankers[_rankNumber].score - 10) + "]";
+                scoreText[_rankNumber].text = (1 + rankingOrder) + "位[" + (RankingAssistant.main.topRankers[_rankNumber].score - 10) + "]";
                 nameText[_rankNumber].text = RankingAssistant.main.topRankers[_rankNumber].rankName;
             }
         }
@@ -274,11 +274,11 @@ public class EventBoard : MonoBehaviour
                 {
                     lEventPoint = 0;
                 }
-                scoreText[_rankNumber].text = ((RankingAssistant.main.rRankers[_rankNumber].rank)) + "位[" + (lEventPoint) + "]";
+                scoreText[_rankNumber].text = RankingAssistant.main.rRankers[_rankNumber].rank + "位[" + (lEventPoint) + "]";
                 nameText[_rankNumber].text = RankingAssistant.main.rRankers[_rankNumber].name;
                 // The player's own row is pale green and the rest are white. Colours are set on
                 // every row because the Text objects are reused.
-                if ((RankingAssistant.main.rRankers[_rankNumber].myRank) == true)
+                if (RankingAssistant.main.rRankers[_rankNumber].myRank)
                 {
                     scoreText[_rankNumber].color = new Color(0.9019608f, 1, 0.5490196f);
                     nameText[_rankNumber].color = new Color(0.9019608f, 1, 0.5490196f);

@@ -26,13 +26,13 @@ public class Live2DAssistant : MonoBehaviour {
 
 	//おにゃんこライブ運命のハーモニー
 	public void OnyankoDanceStart(){
-        // The dance always drives element 0, whatever Live2DCharaType is.
-        SimpleModel chara = m_Live2DCharacters[0].GetComponent<SimpleModel>();
+        // The dance always drives the OnyankoPon character.
+        SimpleModel chara = m_Live2DCharacters[(int)Live2DCharaType.OnyankoPon].GetComponent<SimpleModel>();
 		chara.DanceStart ();
 	}
 
 	public void OnyankoDanceEnd(){
-        SimpleModel chara = m_Live2DCharacters[0].GetComponent<SimpleModel>();
+        SimpleModel chara = m_Live2DCharacters[(int)Live2DCharaType.OnyankoPon].GetComponent<SimpleModel>();
 		chara.DanceStop ();
 	}
 }

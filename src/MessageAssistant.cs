@@ -236,7 +236,7 @@ public class MessageAssistant : MonoBehaviour {
         SetMessageBox(LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageTreasureHead) +
                       " " +
                       LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageCrown), 1, ItemType.diamond);
-        EnterMessage(m_ItemSprites[1], 0, LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxGetCrown) + "\n" +
+        EnterMessage(m_ItemSprites[(int)ItemType.diamond], 0, LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxGetCrown) + "\n" +
                                                                LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxCheckBox));
 
         m_Message.RemoveAt(_listNumber);
@@ -264,7 +264,7 @@ public class MessageAssistant : MonoBehaviour {
         SetMessageBox(LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageTreasureHead) +
                       " " +
                       LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageCrown), 1, ItemType.diamond);
-        EnterMessage(m_ItemSprites[1], 0, LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxGetCrown) + "\n" +
+        EnterMessage(m_ItemSprites[(int)ItemType.diamond], 0, LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxGetCrown) + "\n" +
                                                                LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_MessageBoxCheckBox));
 
         m_Message.RemoveAt(_listNumber);
@@ -325,15 +325,15 @@ public class MessageAssistant : MonoBehaviour {
         }
 
         //宝箱しかない状態の時
-        bool isFortunity = true;
-        // isFortunity stays true only if every entry is a treasure.
+        bool isOnlyTreasure = true;
+        // isOnlyTreasure stays true only if every entry is a treasure.
         foreach (ItemMessage item in m_Message) {
             if (item.m_type != ItemType.treasure) {
-                isFortunity = false;
+                isOnlyTreasure = false;
             }
         }
 
-        if (isFortunity) {
+        if (isOnlyTreasure) {
             string message = LocalizationData.Entity.GetLocalizedText(LocalizedTextKey.MP_NotMoreReceived);
             EnterMessage(m_ItemSprites[0], 0, message);
             return;

@@ -10,7 +10,7 @@ public class MessageParent : MonoBehaviour {
 	{
 		// Each box is parented under this transform. Its scale is reset to one so it does not
 		// inherit a scale from the spawn.
-		GameObject gb = (GameObject)Instantiate(m_MessageObject,transform.position,Quaternion.identity);
+		GameObject gb = Instantiate(m_MessageObject,transform.position,Quaternion.identity);
 		gb.transform.SetParent(transform);
 		gb.transform.localScale = Vector3.one;
 

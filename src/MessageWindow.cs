@@ -18,7 +18,7 @@ public class MessageWindow : MonoBehaviour {
 	{
 		// Recentres the window before adding the new message object at its position.
 		transform.localPosition = Vector3.zero;
-		GameObject gb = (GameObject)Instantiate(m_MessageObject,transform.position,Quaternion.identity);
+		GameObject gb = Instantiate(m_MessageObject,transform.position,Quaternion.identity);
 		gb.transform.SetParent(transform);
 		gb.transform.localScale = Vector3.one;
 

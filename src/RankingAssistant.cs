@@ -342,7 +342,7 @@ public class RankingAssistant : MonoBehaviour
 		// player.
 		allRankers = new List<Rankers>();
 		allRankers.Clear ();
-		bool m_IsPlayerFetched = false;
+		bool isPlayerFetched = false;
 		NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject> (_rankName);
 
 		string orderName = _rankName + "SCORE";
@@ -384,21 +384,21 @@ public class RankingAssistant : MonoBehaviour
 						// Position ignoring ties, offset by earlier pages: row 3 after skipping
 						// 1000 gives 1003.
 						currentRank = tempRank + m_Skip;
-						m_IsPlayerFetched = true;
+						isPlayerFetched = true;
 					}else{
 						allRankers.Add(new Rankers(displayrank,playerName,playerUUID,score,false));
 					}
 				}
 
 				//取得数未満、尚且つ違うフラグを持っていないならそいつはランキングスコア0
-				if (allRankers.Count != m_Limit && m_IsPlayerFetched == false)
+				if (allRankers.Count != m_Limit && isPlayerFetched == false)
 				{
 					m_fetch = true;
 					m_IsLimit = true;
 				}
 
 				//違うフラグを持っているユーザが取得出来ているなら終了
-				if (m_IsPlayerFetched == true)
+				if (isPlayerFetched == true)
 				{
 					m_fetch = true;
 				}else if (!m_IsLimit){
@@ -416,7 +416,7 @@ public class RankingAssistant : MonoBehaviour
 	{
 		rRankers = new List<Rankers> ();
 
-		bool m_IsRankingFlag = false;
+		bool isFound = false;
 		int rankersCount = 0;
 
 		// On the first match the index steps back three and the loop re-reads from there, giving
@@ -425,8 +425,8 @@ public class RankingAssistant : MonoBehaviour
 		for (int i = 0 ; i < allRankers.Count ; i++) {
 
 			if (allRankers [i].uuid == _serchUUID) {
-				if (m_IsRankingFlag == false) {
-					m_IsRankingFlag = true;
+				if (isFound == false) {
+					isFound = true;
 					i -= 3;
 					if (i <= 0) {
 						i = 0;
@@ -435,7 +435,7 @@ public class RankingAssistant : MonoBehaviour
 
 			}
 
-			if (m_IsRankingFlag) {
+			if (isFound) {
 				rRankers.Add (allRankers [i]);
 				rankersCount++;
 			}
@@ -452,15 +452,15 @@ public class RankingAssistant : MonoBehaviour
 	{
 		rRankers = new List<Rankers> ();
 
-		bool m_IsRankingFlag = false;
+		bool isFound = false;
 		int rankersCount = 0;
 
 		for (int i = 0 ; i < allRankers.Count ; i++) {
 
 			// _rank is used here as a zero-based index into allRankers.
 			if (i == _rank) {
-				if (m_IsRankingFlag == false) {
-					m_IsRankingFlag = true;
+				if (isFound == false) {
+					isFound = true;
 					i -= 3;
 					if (i <= 0) {
 						i = 0;
@@ -469,7 +469,7 @@ public class RankingAssistant : MonoBehaviour
 
 			}
 
-			if (m_IsRankingFlag) {
+			if (isFound) {
 				rRankers.Add (allRankers [i]);
 				rankersCount++;
 			}
@@ -538,14 +538,14 @@ public class RankingAssistant : MonoBehaviour
 
 		// Offset of three rows above the player's one-based rank: rank 10 skips 6, so rows start
 		// at rank 7. No Limit is set, so the page size is the server default.
-		int recode = currentRank - 4;
-		if (recode < 0)
-			recode = 0;
+		int skip = currentRank - 4;
+		if (skip < 0)
+			skip = 0;
 
 		NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject> (_rankName);
 
 		query.OrderByDescending(_rankName + "SCORE");
-		query.Skip = recode;
+		query.Skip = skip;
 
 		query.FindAsync((List<NCMBObject> objList, NCMBException e) => {
 
@@ -604,14 +604,14 @@ public class RankingAssistant : MonoBehaviour
     {
         neighbors = new List<Score>();
 
-        int recode = currentRank - 4;
-        if (recode < 0)
-            recode = 0;
+        int skip = currentRank - 4;
+        if (skip < 0)
+            skip = 0;
 
         NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject>(_className);
 
         query.OrderByDescending(_rankName + "SCORE");
-        query.Skip = recode;
+        query.Skip = skip;
 
         query.FindAsync((List<NCMBObject> objList, NCMBException e) =>
         {
@@ -678,12 +678,12 @@ public class RankingAssistant : MonoBehaviour
 		neighbors = new List<Score>();
 
 		// _rank is one-based here: rank 10 skips 6 and returns ranks 7 to 13.
-		int recode = _rank - 4;
-		if(recode < 0) recode = 0;
+		int skip = _rank - 4;
+		if(skip < 0) skip = 0;
 
 		NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject> (_rankName);
 		query.OrderByDescending(_rankName + "SCORE");
-		query.Skip = recode;
+		query.Skip = skip;
 		query.Limit = 7;
 
 		query.FindAsync((List<NCMBObject> objList, NCMBException e) => {

@@ -24,12 +24,8 @@ public class SNSAssistant : MonoBehaviour
 	{
 		get
 		{
-			string _url = string.Empty;
-
 			//ストアのアプリURL
-			_url = "https://play.google.com/store/apps/details?id=com.Telvato.PokoPokoPon";
-
-			return _url;
+			return "https://play.google.com/store/apps/details?id=com.Telvato.PokoPokoPon";
 		}
 	}
     
@@ -98,7 +94,7 @@ public class SNSAssistant : MonoBehaviour
     IEnumerator ScreenCaptureCoroutine()
     {  
         Application.CaptureScreenshot(ImageName);
-        float m_Scale = Time.timeScale;
+        float timeScale = Time.timeScale;
 
         Time.timeScale = 0.0f;
         yield return new WaitForEndOfFrame();
@@ -106,7 +102,7 @@ public class SNSAssistant : MonoBehaviour
         // Game time stands still at timeScale 0, so the second is waited in real time.
         for (float end = Time.realtimeSinceStartup + 1.0f; Time.realtimeSinceStartup < end; ) yield return null;
 
-        Time.timeScale = m_Scale;
+        Time.timeScale = timeScale;
     }
 
     // スクショを撮ってシェア

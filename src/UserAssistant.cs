@@ -58,14 +58,13 @@ public class UserAssistant : MonoBehaviour
 
     public string CreateUUID()
     {
-        string empty = string.Empty;
         // A Guid without hyphens is 32 hex characters.
-        empty = Guid.NewGuid().ToString().Replace("-", string.Empty);
-        while (IsSetUUIDonServer(empty))
+        string uuid = Guid.NewGuid().ToString().Replace("-", string.Empty);
+        while (IsSetUUIDonServer(uuid))
         {
-            empty = Guid.NewGuid().ToString().Replace("-", string.Empty);
+            uuid = Guid.NewGuid().ToString().Replace("-", string.Empty);
         }
-        return empty;
+        return uuid;
     }
 
     public string GetUUID()

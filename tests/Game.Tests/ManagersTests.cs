@@ -30,7 +30,7 @@ public class ManagersTests : GameTest
 		return Enumerable.Range(1, 7).Count(d => Host.Find("UI/LoginBonusPanel/Day" + d + "/Check").activeSelf);
 	}
 
-	// Job 3
+	// Language
 	[Fact]
 	public void Language_ChosenInOptions_ChangesTheTexts()
 	{
@@ -107,7 +107,7 @@ public class ManagersTests : GameTest
 			.Select(r => r.Substring(r.IndexOf(',') + 1)).ToArray();
 	}
 
-	// Job 5
+	// Message box
 	[Fact]
 	public void MessageBox_ReceiveOneThenAll_AddsToTheSavedProfile()
 	{
@@ -168,7 +168,7 @@ public class ManagersTests : GameTest
 			Host.Find("UI/MessageWindow/Window").GetComponentInChildren<MessageWindowObject>().GetComponentsInChildren<Text>().Last().text);
 	}
 
-	// Job 6
+	// Sound and characters
 	[Fact]
 	public void Sound_TogglesKeepVolumes_MusicFollowsPages_CharacterMoves()
 	{

@@ -10,8 +10,8 @@ using Xunit;
 using Share = SocialConnector.SocialConnector;
 
 /// <summary>
-/// The ranking, the event board and the player's name (job 19), the debug commands (job 20) and
-/// the share, against records in the backend folder.
+/// The ranking, the event board and the player's name, the debug commands and the share, against
+/// records in the backend folder.
 /// </summary>
 public class RankingTests : GameTest
 {
@@ -56,7 +56,7 @@ public class RankingTests : GameTest
 		Host.Step(2);
 	}
 
-	// Job 19
+	// Ranking
 	[Fact]
 	public void Ranking_AsksTheNameThenShowsRankNeighboursTopAndPages()
 	{
@@ -87,7 +87,7 @@ public class RankingTests : GameTest
 		Assert.Equal("第1位 [120]", Text("UI/Ranking/Row0/Score"));
 	}
 
-	// Job 19: the event file's three cases
+	// The event file's three cases
 	[Theory]
 	[InlineData("Open", "EBoard", 1)]
 	[InlineData("End", "MessageWindow", 2)]
@@ -204,7 +204,7 @@ public class RankingTests : GameTest
 		Assert.Single(Records("RANKING", uuid));
 	}
 
-	// Job 20
+	// Debug commands
 	[Fact]
 	public void Debug_CommandsChangeTheProfileColoursAndLogTheRank()
 	{

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 and 2: the start-up's version check and loading, the opening story, and the rules they
+/// The start-up's version check and loading, the opening story, and the rules they
 /// rest on (the localization sheet, the CSV tables).
 /// </summary>
 public class StartupTests : GameTest
